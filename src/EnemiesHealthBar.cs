@@ -1,0 +1,100 @@
+using UnityEngine;
+using System.Collections;
+
+public class EnemiesHealthBar : MonoBehaviour
+{
+    
+    public Transform redBar;
+
+    public int health;
+    
+    public float decreaseStep
+    {
+        get
+        {
+            // Integer division: health 50 gives 1/5 = 0.2 of the bar per hit; health below 10
+            // makes the divisor zero, and the float division then yields infinity.
+            return 1f / (health / 10);
+        }
+    }
+    
+    SpriteRenderer[] _spriteRenderer;
+    Vector3 _localScale = Vector3.one;
+    float _lastActivateTime;
+    float _timeToFadeOut = 1f;
+    
+    /// <summary>
+    /// Every child sprite starts transparent and disabled, so the bar stays hidden until the first
+    /// hit.
+    /// </summary>
+    void Start()
+    {
+        _spriteRenderer = GetComponentsInChildren<SpriteRenderer>();
+        Color targetColor = new Color();
+
+        for (int i = 0; i < _spriteRenderer.Length; i++)
+        {
+            targetColor = _spriteRenderer[i].color;
+            targetColor.a = 0f;
+            _spriteRenderer[i].color = targetColor;
+            _spriteRenderer[i].enabled = false;
+        }
+    }
+    
+    public void DecreaseHealtBar()
+    {
+        // A new hit restarts the hide timer, so the bar stays visible while hits keep coming.
+        StopCoroutine("CheckTime");
+        
+        for (int i = 0; i < _spriteRenderer.Length; i++)
+        {
+            _spriteRenderer[i].enabled = true;
+        }
+
+        StartCoroutine(SpriteFade.FadeAlphaTo(
+            _spriteRenderer, 
+            1f, 
+            0.2f,
+            false,
+            InterpolationType.Hermite));
+        
+        // CheckTime measures the one second of idle time from this moment.
+        _lastActivateTime = Time.time;
+        
+        // The scale is kept in a field, so each hit shrinks the bar further until ResetHealthBar
+        // runs.
+        _localScale.x -= decreaseStep;
+        redBar.localScale = _localScale;
+
+        StartCoroutine("CheckTime");
+    }
+
+    public void ResetHealthBar()
+    {
+        // Only the stored scale is reset; redBar is not updated until the next hit applies it.
+        _localScale = Vector3.one;
+    }
+    
+    IEnumerator CheckTime()
+    {
+        while (Time.time - _lastActivateTime < _timeToFadeOut)
+        {
+            yield return null;
+        }
+        
+        StartCoroutine(SpriteFade.FadeAlphaTo(
+            _spriteRenderer, 
+            0f, 
+            0.5f,
+            false,
+            InterpolationType.Hermite));
+        
+        // Matches the 0.5 second fade, so renderers are disabled only once they are transparent.
+        yield return new WaitForSeconds(0.5f);
+        
+        for (int i = 0; i < _spriteRenderer.Length; i++)
+        {
+            _spriteRenderer[i].enabled = false;
+        }
+    }
+}

@@ -1,0 +1,40 @@
+using UnityEngine;
+
+/// <summary>
+/// Sets the jump and any-button flags on press and clears them on release; input flags change only
+/// outside configure mode.
+/// </summary>
+public class JumpButtonController : ButtonBase
+{
+    public override void OnPressButton()
+    {
+        base.OnPressButton();
+        if(!isConfigureModeActive)
+        {
+            UnitySingleton<InputManager>.Instance.jumpButtonDown = true;
+            UnitySingleton<InputManager>.Instance.anyButtonHasPressed = true;
+        }
+
+    }
+
+    public override void OnReleaseButton()
+    {
+        base.OnReleaseButton();
+        if (!isConfigureModeActive)
+        {
+            UnitySingleton<InputManager>.Instance.jumpButtonDown = false;
+            UnitySingleton<InputManager>.Instance.anyButtonHasPressed = false;
+        }
+    }
+
+    public override void OnDisablePress()
+    {
+        base.OnDisablePress();
+        if(!isConfigureModeActive)
+        {
+            // Clears only the jump flag after a one-frame press; the any-button flag stays set
+            // until release.
+            UnitySingleton<InputManager>.Instance.jumpButtonDown = false;
+        }
+    }
+}

@@ -1,0 +1,37 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class RestartButtonController : MonoBehaviour
+{
+    private Button _button;
+    /// <summary>
+    /// The Button is looked up once on first use and then kept.
+    /// </summary>
+    private Button button
+    {
+        get
+        {
+            if (_button == null)
+            {
+                _button = GetComponent<Button>();
+            }
+            return _button;
+        }
+    }
+
+    private void OnEnable()
+    {
+        // The listener is paired with its removal in OnDisable so it is never registered twice.
+        button.onClick.AddListener(RestartButtonClicked);
+    }
+
+    private void OnDisable()
+    {
+        button.onClick.RemoveListener(RestartButtonClicked);
+    }
+
+    private void RestartButtonClicked()
+    {
+        UnitySingleton<GuiManager>.Instance.RestartGame();
+    }
+}

@@ -1,0 +1,58 @@
+using UnityEngine;
+using System.Collections;
+
+/// <summary>
+/// Main score panel; also fades child SpriteRenderers, which a CanvasGroup does not affect.
+/// </summary>
+public class ScorePanelController : MonoBehaviour 
+{
+	private FadeCanvasGroup _fadeCanvasGroup;
+	private CanvasGroup _canvasGroup;
+
+	private void Awake()
+	{
+		_fadeCanvasGroup = GetComponent<FadeCanvasGroup>();
+		_canvasGroup = GetComponent<CanvasGroup>();
+		_fadeCanvasGroup.SetAlpha(0);
+		_canvasGroup.blocksRaycasts = false;
+    }
+	
+	private void OnEnable()
+    {
+        IngameScoremanager.OnCallMainScorePanel += ActivatePanel;
+        ChallangeScoremanager.OnCallMainScorePanel += ActivatePanel;
+    }
+
+    private void OnDisable()
+    {
+        IngameScoremanager.OnCallMainScorePanel -= ActivatePanel;
+        ChallangeScoremanager.OnCallMainScorePanel -= ActivatePanel;
+    }
+
+    private IEnumerator SetChildSpriteREndererAlpha()
+    {
+        //get all SpriteRenderer
+        SpriteRenderer[] allSpriteRenderer = GetComponentsInChildren<SpriteRenderer>();
+
+        //assign these to alpha
+        while(_canvasGroup.alpha < 1)
+        {
+            for(int j = 0; j < allSpriteRenderer.Length; j++)
+            {
+                // Enabled here so sprites stay hidden until the panel is called.
+                allSpriteRenderer[j].enabled = true;
+                allSpriteRenderer[j].color = new Color(1,1,1,_canvasGroup.alpha);
+            }
+            
+            yield return null;
+        }
+    }
+
+    private void ActivatePanel()
+    {
+        _canvasGroup.blocksRaycasts = true;
+        _fadeCanvasGroup.FadeIn(CustomEasing.EaseType.Linear, 0.5f);
+        // Started after FadeIn so the loop reads the alpha as it rises.
+        StartCoroutine(SetChildSpriteREndererAlpha());
+    }
+}

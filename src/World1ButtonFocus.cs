@@ -1,0 +1,15 @@
+/// <summary>
+/// Focuses the world 1 button when world selection opens.
+/// </summary>
+public class World1ButtonFocus : UIButtonFocus
+{
+	private void OnEnable()
+    {
+        GuiManagerMainMenu.OnCallWordSelection += FocusButton;
+    }
+
+    private void OnDisable()
+    {
+        GuiManagerMainMenu.OnCallWordSelection -= FocusButton;
+    }
+}
