@@ -403,7 +403,7 @@ public class AchievementProcessManager : MonoBehaviour
 
                 // Completion flag is set once the new total reaches the threshold; the report
                 // below still only sends the increment.
-                if (achievement.count + increment >= achievement.threshold)
+                if (totalIncrement >= achievement.threshold)
                 {
                     SaveData.SetBool(achievement.hasCompleteSaveLocation, true, true);
                 }

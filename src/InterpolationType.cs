@@ -1,0 +1,8 @@
+/// <summary>
+/// How SpriteFade moves between the start and the target alpha.
+/// </summary>
+public enum InterpolationType
+{
+    Linear,
+    Hermite
+}

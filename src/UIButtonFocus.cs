@@ -1,0 +1,18 @@
+using UnityEngine;
+using UnityEngine.EventSystems;
+
+/// <summary>
+/// Base for the focus components: FocusButton makes this object the event system's selection, so
+/// a gamepad or keyboard starts from it. Subclasses call it from the menu events they listen to.
+/// </summary>
+public class UIButtonFocus : MonoBehaviour
+{
+    public void FocusButton()
+    {
+        // A scene without an event system has nothing to select.
+        if (EventSystem.current != null)
+        {
+            EventSystem.current.SetSelectedGameObject(gameObject);
+        }
+    }
+}
