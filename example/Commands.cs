@@ -361,18 +361,15 @@ public static class Commands
 	static void Send(GameObject target, string message, string word)
 	{
 		BindingFlags flags = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance;
-		bool received = target.GetComponents<MonoBehaviour>().Any(b =>
+		MethodInfo method = null;
+		foreach (MonoBehaviour b in target.GetComponents<MonoBehaviour>())
 		{
-			for (Type t = b.GetType(); t != null; t = t.BaseType)
+			for (Type t = b.GetType(); t != null && method == null; t = t.BaseType)
 			{
-				if (t.GetMethods(flags | BindingFlags.DeclaredOnly).Any(m => m.Name == message))
-				{
-					return true;
-				}
+				method = t.GetMethods(flags | BindingFlags.DeclaredOnly).FirstOrDefault(m => m.Name == message);
 			}
-			return false;
-		});
-		if (!received)
+		}
+		if (method == null)
 		{
 			Engine.Print(target.name + " has no receiver for " + message);
 			return;
@@ -388,11 +385,12 @@ public static class Commands
 		}
 		else
 		{
-			target.SendMessage(message, Argument(word));
+			ParameterInfo[] parameters = method.GetParameters();
+			target.SendMessage(message, Argument(word, parameters.Length == 1 ? parameters[0].ParameterType : typeof(object)));
 		}
 	}
 
-	static object Argument(string word)
+	static object Argument(string word, Type wanted)
 	{
 		int number;
 		float real;
@@ -409,10 +407,10 @@ public static class Commands
 			return word == "true";
 		}
 		GameObject other = FindObject(word);
-		Collider2D collider = other == null ? null : other.GetComponent<Collider2D>();
-		if (collider != null)
+		Component component = other == null ? null : other.GetComponent(typeof(Component).IsAssignableFrom(wanted) ? wanted : typeof(Collider2D));
+		if (component != null)
 		{
-			return collider;
+			return component;
 		}
 		return word;
 	}

@@ -11,6 +11,7 @@ public static class Program
 		Scenes.RegisterAll();
 		SceneManager.LoadScene("StartUp");
 		Engine.Frame();
+		Engine.Frame();
 
 		string line;
 		while ((line = Console.ReadLine()) != null)

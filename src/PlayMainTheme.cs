@@ -206,6 +206,7 @@ public class PlayMainTheme : MonoBehaviour
         else if (UnitySingleton<GameManager>.Instance.levelPrefixName 
                  != _levelPrefixName)
         {
+            _levelPrefixName = UnitySingleton<GameManager>.Instance.levelPrefixName;
             GetAudioSource();
         }
     }

@@ -69,6 +69,7 @@ namespace GoogleMobileAds.Api
             {
                 failingLoads--;
                 _loaded = false;
+                UnityEngine.Engine.Print("Ad failed to load");
                 if (OnAdFailedToLoad != null)
                 {
                     OnAdFailedToLoad(this, new AdFailedToLoadEventArgs { Message = "No fill" });
@@ -76,6 +77,7 @@ namespace GoogleMobileAds.Api
                 return;
             }
             _loaded = true;
+            UnityEngine.Engine.Print("Ad loaded");
         }
 
         public bool IsLoaded()

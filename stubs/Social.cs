@@ -73,6 +73,7 @@ namespace UnityEngine
             if (success)
             {
                 PlayGamesPlatform.Instance.RecordProgress(achievementID, progress);
+                Engine.Print("Achievement progress: " + achievementID + " " + progress + "%");
             }
             if (callback != null)
             {
@@ -159,6 +160,7 @@ namespace GooglePlayGames
                     current = total;
                 }
                 this.steps[id] = current;
+                UnityEngine.Engine.Print("Achievement steps: " + id + " +" + steps);
             }
             if (callback != null)
             {
