@@ -61,8 +61,10 @@ namespace UnityEngine
             Engine.Print("Open URL: " + url);
         }
 
+        /// <summary>As the player does on quitting, saved data is written first.</summary>
         public static void Quit()
         {
+            PlayerPrefs.Save();
             Engine.Print("Application quit");
         }
     }

@@ -56,6 +56,18 @@ namespace UnityEngine
         public static void Reset()
         {
             building = false;
+            // The running scene is unloaded first, as on quitting, so its sceneUnloaded handlers run.
+            if (activeScene.IsValid())
+            {
+                foreach (GameObject root in rootObjects.ToArray())
+                {
+                    if (!root.kept)
+                    {
+                        DestroyNow(root);
+                    }
+                }
+                SceneManager.RaiseSceneUnloaded(activeScene);
+            }
             for (int pass = 0; pass < 10 && rootObjects.Count > 0; pass++)
             {
                 foreach (GameObject root in rootObjects.ToArray())
