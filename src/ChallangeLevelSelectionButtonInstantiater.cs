@@ -12,7 +12,7 @@ public class ChallangeLevelSelectionButtonInstantiater : MonoBehaviour
 
     void Awake()
     {
-        int savedVillagerCount = CountSavedVillagers();
+        int savedVillagerCount = GameManager.SavedVillagerCount();
 
         for (int i = 1; i < 10; ++i)
         {
@@ -28,30 +28,5 @@ public class ChallangeLevelSelectionButtonInstantiater : MonoBehaviour
                 instantiatedButton.AddComponent<ChallangeLevelSelectionFirstButtonFocus>();
             }
         }
-    }
-
-    /// <summary>
-    /// Counts the saved villager flags of three worlds, ten levels and three villagers each, 90 in
-    /// all, for example "Found_World2_Level_7_Villager_1".
-    /// </summary>
-    private int CountSavedVillagers()
-    {
-        int savedVillagerCount = 0;
-
-        for (int w = 1; w < 4; ++w)
-        {
-            for (int l = 1; l < 11; ++l)
-            {
-                for (int v = 0; v < 3; ++v)
-                {
-                    if (SaveData.GetBool("Found_World" + w + "_Level_" + l + "_Villager_" + v))
-                    {
-                        savedVillagerCount++;
-                    }
-                }
-            }
-        }
-
-        return savedVillagerCount;
     }
 }

@@ -453,7 +453,10 @@ public class GameManager : UnitySingleton<GameManager>
         return "Found_" + levelPrefixName + "_Level_" + levelID + "_Villager_" + villagerId;
     }
 
-    private int SavedVillagerCount()
+    /// <summary>
+    /// Villagers saved over all adventure levels, the count the challenge levels are unlocked by.
+    /// </summary>
+    public static int SavedVillagerCount()
     {
         int count = 0;
 
