@@ -1,17 +1,13 @@
 // Start of the example: loads StartUp and turns typed lines into commands until the input ends.
 using System;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 
 public static class Program
 {
 	public static void Main()
 	{
 		Engine.Reset();
-		Scenes.RegisterAll();
-		SceneManager.LoadScene("StartUp");
-		Engine.Frame();
-		Engine.Frame();
+		Scenes.Start("StartUp");
 
 		string line;
 		while ((line = Console.ReadLine()) != null)

@@ -2,6 +2,7 @@
 using System;
 using GooglePlayGames;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 
 public static class Scenes
 {
@@ -12,6 +13,15 @@ public static class Scenes
 		Engine.RegisterScene("TheEnd", () => { });
 		LevelScenes.RegisterAll();
 		RegisterAchievements();
+	}
+
+	/// <summary>Starts a run on a fresh world: the scenes registered, the given one loaded and begun.</summary>
+	public static void Start(string scene)
+	{
+		RegisterAll();
+		SceneManager.LoadScene(scene);
+		Engine.Frame();
+		Engine.Frame();
 	}
 
 	static void RegisterAchievements()

@@ -2,7 +2,6 @@
 using System;
 using System.IO;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -13,10 +12,7 @@ public abstract class GameTest : IDisposable
 	{
 		Environment.SetEnvironmentVariable("PLAYERPREFS_DIR", Directory.CreateTempSubdirectory("prefs").FullName);
 		Engine.Reset();
-		Scenes.RegisterAll();
-		SceneManager.LoadScene("StartUp");
-		Engine.Frame();
-		Engine.Frame();
+		Scenes.Start("StartUp");
 	}
 
 	public void Dispose()

@@ -4,7 +4,6 @@ using System.Reflection;
 using GoogleMobileAds.Api;
 using UnityEngine;
 using UnityEngine.EventSystems;
-using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 using State = GuiManagerMainMenu.MenuState;
@@ -35,11 +34,8 @@ public abstract class MenuTest : GameTest
 	protected static void NextRun(int failingLoads = 0, string scene = "StartUp")
 	{
 		Engine.Reset();
-		Scenes.RegisterAll();
 		InterstitialAd.failingLoads = failingLoads;
-		SceneManager.LoadScene(scene);
-		Engine.Frame();
-		Engine.Frame();
+		Scenes.Start(scene);
 	}
 
 	/// <summary>The time of the last counted ad; nothing but GlobalAdManager's private field shows it.</summary>
