@@ -9,7 +9,7 @@ public class LevelRuleTests : LevelTest
 	[Fact]
 	public void Guards_WhileRunning_RestartQuitNextResumeAndExitSetupChangeNothing()
 	{
-		Play("load World1_1", "wait 0.1", "send GuiManager RestartGame", "send GuiManager QuitGame", "send GuiManager LoadNextLevel",
+		Play("load World1_1", "send GuiManager RestartGame", "send GuiManager QuitGame", "send GuiManager LoadNextLevel",
 			"send GuiManager ResumeGame", "send GuiManager ExitConfigureButtons", "send GuiManager EnterConfigureButtons", "wait 0.1");
 		Assert.Equal(GuiManager.GuiState.Running, Gui.guiState);
 		Assert.Equal("World1_1", Scene);
@@ -20,7 +20,7 @@ public class LevelRuleTests : LevelTest
 	[Fact]
 	public void Guards_AfterTheLevelEnded_NoPauseAndNoShortcutsBeforeTheButtons()
 	{
-		Play("load World1_1", "wait 0.1", "send GameManager EndOfLevel", "send GameManager EndOfLevel", "click PauseButton", "focus false", "press Escape",
+		Play("load World1_1", "send GameManager EndOfLevel", "send GameManager EndOfLevel", "click PauseButton", "focus false", "press Escape",
 			"press Jump", "press Fire", "press SpellAttack", "wait 3");
 		Assert.Equal(GuiManager.GuiState.Ending, Gui.guiState);
 		Assert.Equal(1f, Time.timeScale);
@@ -38,7 +38,7 @@ public class LevelRuleTests : LevelTest
 		SaveData.SetInt("ACHIEVEMENT_ID_FIND_ALL_CHESTS_ACT_1_Count", 8);
 		for (int level = 1; level <= 3; level++)
 		{
-			Play("load World1_" + level, "wait 0.1", "send GameManager FoundChest", "send GameManager EndOfLevel");
+			Play("load World1_" + level, "send GameManager FoundChest", "send GameManager EndOfLevel");
 			Assert.Equal(level >= 2, SaveData.GetBool("ACHIEVEMENT_ID_FIND_ALL_CHESTS_ACT_1_HasComplete"));
 		}
 		Assert.Equal(10, SaveData.GetInt("ACHIEVEMENT_ID_FIND_ALL_CHESTS_ACT_1_Count"));
@@ -50,7 +50,7 @@ public class LevelRuleTests : LevelTest
 	[Fact]
 	public void Achievements_KillOrBreakInTheLevelWithholdsTheCleanLevelOnes()
 	{
-		Play("load World1_1", "wait 0.1", "send Enemy MsgGetHitByPlayer 30", "send Box MsgGetHitByPlayer 10", "send GameManager EndOfLevel");
+		Play("load World1_1", "send Enemy MsgGetHitByPlayer 30", "send Box MsgGetHitByPlayer 10", "send GameManager EndOfLevel");
 		Assert.False(SaveData.GetBool("ACHIEVEMENT_ID_BEAT_LEVEL_WITHOUT_KILLING_HasComplete"));
 		Assert.False(SaveData.GetBool("ACHIEVEMENT_ID_BEAT_LEVEL_WITHOUT_BREAKING_HasComplete"));
 	}
@@ -99,13 +99,13 @@ public class LevelRuleTests : LevelTest
 	[Fact]
 	public void NextScene_LastLevelToBossLastBossToTheEndAndChallengeByVillagerTarget()
 	{
-		Play("load World2_10", "wait 0.1", "send GameManager EndOfLevel", "wait 4", "click NextLevelButton");
+		Play("load World2_10", "send GameManager EndOfLevel", "wait 4", "click NextLevelButton");
 		Assert.Equal("BossLevel_2", Scene);
 		Assert.True(SaveData.GetBool("BossLevel_2"));
 
 		Play("wait 0.1");
 		AudioSource music = Object.FindObjectOfType<PlayMainTheme>().GetComponent<AudioSource>();
-		Play("load BossLevel_3", "wait 0.1");
+		Play("load BossLevel_3");
 		for (int hit = 0; hit < 5; hit++)
 		{
 			Play("send Boss MsgGetHitByPlayer 10");
@@ -121,7 +121,7 @@ public class LevelRuleTests : LevelTest
 		{
 			SaveData.SetBool("Found_World1_Level_" + level + "_Villager_0", true);
 		}
-		Play("load TimeLevel_1", "wait 0.1", "send GameManager EndOfLevel", "wait 3", "press Jump");
+		Play("load TimeLevel_1", "send GameManager EndOfLevel", "wait 3", "press Jump");
 		Assert.Equal("TimeLevel_2", Scene);
 		Play("wait 0.1", "send GameManager EndOfLevel", "wait 3", "press Jump");
 		Assert.Equal("MainMenu", Scene);
@@ -131,7 +131,7 @@ public class LevelRuleTests : LevelTest
 	public void Lives_ExtraOneTimeLifeSpentOnceThenTheLevelResets()
 	{
 		SaveData.SetBool("ExtraOneTimeLife", true);
-		Play("load World1_1", "wait 0.1", "send GameManager IncreaseLifeCount");
+		Play("load World1_1", "send GameManager IncreaseLifeCount");
 		Assert.Equal(3, Game.lifeCount);
 		Play("send GameManager DecreaseLifeCount", "send GameManager DecreaseLifeCount", "send GameManager DecreaseLifeCount");
 		Assert.Equal(1, Game.lifeCount);
@@ -148,13 +148,13 @@ public class LevelRuleTests : LevelTest
 	public void CardHint_ShownOnceBeforeTheScoreWhenRichWithoutCards()
 	{
 		SaveData.SetInt("SavedGoldCount", 1450);
-		Play("load World1_1", "wait 0.1", "send GameManager CollectGold 100", "send GameManager EndOfLevel", "wait 1.5");
+		Play("load World1_1", "send GameManager CollectGold 100", "send GameManager EndOfLevel", "wait 1.5");
 		Assert.Equal(1f, Alpha("CardHintPanel"));
 		Assert.Equal(0f, Alpha("ScorePanel"));
 		Play("press Escape", "wait 1.5");
 		Assert.Equal(1f, Alpha("ScorePanel"));
 
-		Play("load World1_2", "wait 0.1", "send GameManager EndOfLevel", "wait 1.5");
+		Play("load World1_2", "send GameManager EndOfLevel", "wait 1.5");
 		Assert.Equal(0f, Alpha("CardHintPanel"));
 		Assert.Equal(1f, Alpha("ScorePanel"));
 	}
@@ -162,7 +162,7 @@ public class LevelRuleTests : LevelTest
 	[Fact]
 	public void LevelObjects_TrapGroundReturnsOrCrumblesAndEnemyBarShrinksThenHides()
 	{
-		Play("load World1_1", "wait 0.1", "send TrapGround ControllerEnter2D Player", "send CrumblingGround ControllerEnter2D Player",
+		Play("load World1_1", "send TrapGround ControllerEnter2D Player", "send CrumblingGround ControllerEnter2D Player",
 			"send Enemy MsgGetHitByPlayer 10", "wait 0.3");
 		SpriteRenderer bar = Commands.FindObject("EnemyRedBar").GetComponent<SpriteRenderer>();
 		Assert.True(bar.enabled);

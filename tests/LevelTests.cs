@@ -68,7 +68,7 @@ public class LevelTests : LevelTest
 		SaveData.SetInt("SavedGoldCount", 100);
 		SaveData.SetBool("ExtraOneTimeLife", true);
 		SaveData.SetBool("Found_World1_Level_2_Villager_1", true);
-		Play("load World1_2", "wait 0.1");
+		Play("load World1_2");
 		Assert.Equal("100", Label("CoinText"));
 		Assert.True(Shown("ExtraLife"));
 		Assert.True(Shown("Villager_1") && !Shown("Villager_2"));
@@ -88,7 +88,7 @@ public class LevelTests : LevelTest
 	[Fact]
 	public void L2_Pause_StopsTimeShowsMenuResumesRestartsAndQuits()
 	{
-		Play("load World1_1", "wait 0.1", "click PauseButton");
+		Play("load World1_1", "click PauseButton");
 		Assert.Equal(GuiManager.GuiState.Pausing, Gui.guiState);
 		Assert.Equal(0f, Time.timeScale);
 		Assert.Equal(1f, Alpha("PauseMenu"));
@@ -108,7 +108,7 @@ public class LevelTests : LevelTest
 	[Fact]
 	public void L3_OnScreenControls_SetAndClearInputManagerFlags()
 	{
-		Play("load World1_1", "wait 0.1", "touch LeftButton");
+		Play("load World1_1", "touch LeftButton");
 		InputManager input = UnitySingleton<InputManager>.Instance;
 		Assert.True(input.leftButtonDown && input.controlButtonPressed);
 		Play("drag LeftButton 280 0");
@@ -129,7 +129,7 @@ public class LevelTests : LevelTest
 	[Fact]
 	public void L4_EndOfAdventureLevel_ShowsScoreInStepsSavesAndThenOffersButtons()
 	{
-		Play("load World1_1", "wait 0.1", "send GameManager FoundVillager 0", "send GameManager FoundChest",
+		Play("load World1_1", "send GameManager FoundVillager 0", "send GameManager FoundChest",
 			"send GameManager CollectGold 300", "send GameManager EndOfLevel", "wait 3.5");
 		Assert.Equal(1f, Alpha("BlackPanel"));
 		Assert.Equal(1f, Alpha("ScorePanel"));
@@ -169,7 +169,7 @@ public class LevelTests : LevelTest
 	[Fact]
 	public void L6_BossLevel_NameHealthBarDefeatAndNextWorld()
 	{
-		Play("load BossLevel_1", "wait 0.1");
+		Play("load BossLevel_1");
 		Assert.Equal("!!! BEETHOR !!!", Label("BossNameText"));
 		Assert.Equal(1f, Alpha("BossNamePanel"));
 		Play("wait 3.5", "send Boss MsgGetHitByPlayer 10");
@@ -197,7 +197,7 @@ public class LevelTests : LevelTest
 		Lever.OnActivateLever += pulled;
 		try
 		{
-			Play("load World1_1", "wait 0.1", "click DoorAEnterButton", "wait 0.1");
+			Play("load World1_1", "click DoorAEnterButton", "wait 0.1");
 			Assert.Equal(new[] { false }, inputs);
 			Play("wait 0.2");
 			Assert.Equal(new[] { false, true }, inputs);
@@ -241,7 +241,7 @@ public class LevelTests : LevelTest
 	[Fact]
 	public void L9_Achievements_KillsAndBreaksSavedAndReportedOnLeaving()
 	{
-		Play("load World1_1", "wait 0.1", "send Enemy MsgGetHitByPlayer 30", "send Box MsgGetHitByPlayer 10");
+		Play("load World1_1", "send Enemy MsgGetHitByPlayer 30", "send Box MsgGetHitByPlayer 10");
 		Assert.Equal(0, SaveData.GetInt("ACHIEVEMENT_ID_KILL_ENEMIES_Count"));
 		Play("click PauseButton", "click QuitButton");
 		Assert.Equal(1, SaveData.GetInt("ACHIEVEMENT_ID_KILL_ENEMIES_Count"));

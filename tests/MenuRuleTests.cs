@@ -45,7 +45,7 @@ public class MenuRuleTests : MenuTest
 		Assert.Equal(new[] { "Sound: sfxButtonError", "Sound: sfxButtonError" }, Engine.Output);
 
 		SaveData.SetBool("BossLevel_1", true);
-		Play("load MainMenu", "wait 0.1", "click StartButton", "click AdventureButton", "click World1Button", "click World1LevelsPanel/BossButton");
+		Play("load MainMenu", "click StartButton", "click AdventureButton", "click World1Button", "click World1LevelsPanel/BossButton");
 		Assert.True(Printed("Scene loaded: BossLevel_1"));
 	}
 
@@ -71,7 +71,7 @@ public class MenuRuleTests : MenuTest
 	{
 		SaveData.SetInt("SavedGoldCount", 1600);
 		SaveData.SetBool("Card_0_Acquired", true);
-		Play("load MainMenu", "wait 0.1", "click CardsButton", "click CardGrid/CardSmall_1");
+		Play("load MainMenu", "click CardsButton", "click CardGrid/CardSmall_1");
 		Engine.Output.Clear();
 		Play("click BuyButton_1");
 		Assert.Equal(State.CardBuyingWarning, MenuState);
@@ -106,7 +106,7 @@ public class MenuRuleTests : MenuTest
 	[Fact]
 	public void AdInterval_CountsAtMostEveryFiveSeconds()
 	{
-		Play("load BossLevel_1", "wait 0.1");
+		Play("load BossLevel_1");
 		for (int hit = 0; hit < 5; hit++)
 		{
 			Play("send Boss MsgGetHitByPlayer 10");
@@ -117,7 +117,7 @@ public class MenuRuleTests : MenuTest
 
 		Play("wait 4", "press Escape", "click QuitButton", "wait 0.2");
 		Assert.Equal(first, LastAdTime());
-		Play("wait 1", "load World1_1", "wait 0.1", "press Escape", "click QuitButton", "wait 0.2");
+		Play("wait 1", "load World1_1", "press Escape", "click QuitButton", "wait 0.2");
 		Assert.InRange(LastAdTime(), first + 5f, first + 6f);
 	}
 

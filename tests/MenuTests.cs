@@ -118,7 +118,7 @@ public class MenuTests : MenuTest
 		{
 			SaveData.SetBool(key, true);
 		}
-		Play("load MainMenu", "wait 0.1", "click StartButton", "click AdventureButton", "click World2Button");
+		Play("load MainMenu", "click StartButton", "click AdventureButton", "click World2Button");
 		Assert.Equal(State.World2LevelSelection, MenuState);
 
 		Selectable[] levels = Enumerable.Range(1, 10).Select(i => Get<Selectable>("World2Levels/LevelButton#" + i)).ToArray();
@@ -148,7 +148,7 @@ public class MenuTests : MenuTest
 		}
 		SaveData.SetBool("TimeLevel_2Achieved_0_StopwatchCount", true);
 		SaveData.SetBool("TimeLevel_2Achieved_2_StopwatchCount", true);
-		Play("load MainMenu", "wait 0.1", "click StartButton", "click ChallengeButton");
+		Play("load MainMenu", "click StartButton", "click ChallengeButton");
 		Assert.Equal(State.ChallengeLevelSelection, MenuState);
 		Assert.Same(Find("ChallengeLevels/ChallengeButton#1"), Selected);
 		Assert.Equal(new[] { true, true, false }, new[] { "Stopwatch_0", "Stopwatch_1", "Stopwatch_2" }.Select(n => Get<Image>("ChallengeLevels/ChallengeButton#2/" + n).enabled));
@@ -163,7 +163,7 @@ public class MenuTests : MenuTest
 		string[] order = CardOrder();
 		Assert.NotEqual(Enumerable.Range(0, 10).Select(i => "CardSmall_" + i), order);
 		SaveData.SetInt("SavedGoldCount", 3000);
-		Play("load MainMenu", "wait 0.1");
+		Play("load MainMenu");
 		Assert.Equal(order, CardOrder());
 
 		Play("click CardsButton", "click CardGrid/CardSmall_3");
@@ -208,10 +208,10 @@ public class MenuTests : MenuTest
 		Play("drag JumpButton 40 -20", "click ConfirmButton");
 		Assert.Equal(State.Options, MenuState);
 		Assert.Equal(new Color(1f, 1f, 1f, 0.5f), Get<Image>("JumpButton").color);
-		Play("load World1_1", "wait 0.1");
+		Play("load World1_1");
 		Assert.Equal(new Vector2(240f, -20f), Get<RectTransform>("ActionControls/JumpButton").anchoredPosition);
 
-		Play("load MainMenu", "wait 0.1", "click OptionsButton", "click ConfigureControlsButton");
+		Play("load MainMenu", "click OptionsButton", "click ConfigureControlsButton");
 		Assert.Equal(new Vector2(240f, -20f), Get<RectTransform>("JumpButton").anchoredPosition);
 		Play("click ResetControlsButton");
 		Assert.Equal(new Vector2(200f, 0f), Get<RectTransform>("JumpButton").anchoredPosition);
