@@ -83,7 +83,6 @@ public static class Commands
 				if (args.Length != 1) return false;
 				SceneManager.LoadScene(args[0]);
 				Engine.Frame();
-				Engine.Frame();
 				return true;
 			case "focus":
 				if (args.Length != 1 || (args[0] != "false" && args[0] != "true")) return false;

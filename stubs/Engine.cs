@@ -138,7 +138,7 @@ namespace UnityEngine
 
         /// <summary>
         /// One frame of 1/60 s: Start for new behaviours, Update, coroutines, end-of-frame coroutines,
-        /// destroys, then a requested scene load. Buttons pressed before it are down during it only.
+        /// destroys, then a requested scene load and its Starts. Buttons pressed before it are down during it only.
         /// </summary>
         public static void Frame()
         {
@@ -158,6 +158,8 @@ namespace UnityEngine
                 string scene = _pendingScene;
                 _pendingScene = null;
                 LoadNow(scene);
+                // The new scene's objects start before anything outside the frame (a typed command) reaches them.
+                RunStarts();
                 ProcessDestroys();
             }
 

@@ -103,7 +103,6 @@ public class LevelRuleTests : LevelTest
 		Assert.Equal("BossLevel_2", Scene);
 		Assert.True(SaveData.GetBool("BossLevel_2"));
 
-		Play("wait 0.1");
 		AudioSource music = Object.FindObjectOfType<PlayMainTheme>().GetComponent<AudioSource>();
 		Play("load BossLevel_3");
 		for (int hit = 0; hit < 5; hit++)
@@ -123,7 +122,7 @@ public class LevelRuleTests : LevelTest
 		}
 		Play("load TimeLevel_1", "send GameManager EndOfLevel", "wait 3", "press Jump");
 		Assert.Equal("TimeLevel_2", Scene);
-		Play("wait 0.1", "send GameManager EndOfLevel", "wait 3", "press Jump");
+		Play("send GameManager EndOfLevel", "wait 3", "press Jump");
 		Assert.Equal("MainMenu", Scene);
 	}
 

@@ -10,7 +10,6 @@ public class MenuRuleTests : MenuTest
 	[Fact]
 	public void Guards_PressesOutsideTheirStatesChangeNothing()
 	{
-		Play("wait 0.1");
 		Engine.Output.Clear();
 		foreach (string button in new[] { "AdventureButton", "ChallengeButton", "CardGrid/CardSmall_0", "MusicToggle", "SfxToggle", "PrivacyPolicyButton",
 			"FacebookButton", "TwitterButton", "WebSiteButton", "CreditsButton", "YoutubeButton", "ResetGameButton", "ResetYesButton", "ConfigureControlsButton", "QuitYesButton" })
@@ -33,7 +32,7 @@ public class MenuRuleTests : MenuTest
 	[Fact]
 	public void LockedWorldLevelAndBoss_PlayErrorSoundAndStay_UnlockedBossLoads()
 	{
-		Play("wait 0.1", "click StartButton", "click AdventureButton");
+		Play("click StartButton", "click AdventureButton");
 		Engine.Output.Clear();
 		Play("click World3Button");
 		Assert.Equal(State.WorldSelection, MenuState);
@@ -52,7 +51,7 @@ public class MenuRuleTests : MenuTest
 	[Fact]
 	public void LockedChallenge_ShowsWarningWithTargetAndBackDismissesIt()
 	{
-		Play("wait 0.1", "click StartButton", "click ChallengeButton");
+		Play("click StartButton", "click ChallengeButton");
 		Engine.Output.Clear();
 		Play("click ChallengeLevels/ChallengeButton#4", "wait 0.3");
 		CanvasGroup warning = Get<CanvasGroup>("ChallengeWarningPanel");
@@ -90,7 +89,7 @@ public class MenuRuleTests : MenuTest
 	[Fact]
 	public void Drag_SnapsToTwentyUnitGridAndConfirmSavesOnlyMovedButtons()
 	{
-		Play("wait 0.1", "drag JumpButton 40 40");
+		Play("drag JumpButton 40 40");
 		Assert.Equal(new Vector2(200f, 0f), Get<RectTransform>("JumpButton").anchoredPosition);
 
 		Play("click OptionsButton", "click ConfigureControlsButton", "drag JumpButton 31 -9", "drag FireButton 9 0", "drag LeftButton -29 11");
@@ -129,7 +128,7 @@ public class MenuRuleTests : MenuTest
 		for (int load = 1; load <= 3; load++)
 		{
 			Assert.Equal(before, LastAdTime());
-			Play("wait 0.1", "send GameManager DecreaseLifeCount", "send GameManager DecreaseLifeCount", "send GameManager DecreaseLifeCount", "wait 0.2");
+			Play("send GameManager DecreaseLifeCount", "send GameManager DecreaseLifeCount", "send GameManager DecreaseLifeCount", "wait 0.2");
 		}
 		Assert.NotEqual(before, LastAdTime());
 	}
@@ -149,7 +148,6 @@ public class MenuRuleTests : MenuTest
 		Assert.Same(Get<Button>("RemoveAdButton"), Get<Button>("AchievementsButton").navigation.selectOnRight);
 		SaveData.SetBool("HasUnlockedADFreeMode", true, true);
 		NextRun();
-		Play("wait 0.1");
 		Assert.True(Object.FindObjectOfType<GlobalAdManager>() == null);
 		Assert.Equal(0, InterstitialAd.loadRequests);
 		Assert.True(GameObject.Find("RemoveAdButton") == null);

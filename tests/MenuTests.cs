@@ -185,7 +185,7 @@ public class MenuTests : MenuTest
 	[Fact]
 	public void M6_Options_TogglesSoundOpensLinksAndCountsReadInfo()
 	{
-		Play("wait 0.1", "click OptionsButton", "click MusicToggle", "prefs");
+		Play("click OptionsButton", "click MusicToggle", "prefs");
 		Assert.Equal(0f, Get<AudioSource>("PlayMainMenuTheme").volume);
 		Assert.True(Printed("MasterMusicVolume = 0"));
 
@@ -202,7 +202,7 @@ public class MenuTests : MenuTest
 	[Fact]
 	public void M7_ControlsSetup_TintsMovesSavesPlacesResetsAndPicksGamepad()
 	{
-		Play("wait 0.1", "click OptionsButton", "click ConfigureControlsButton");
+		Play("click OptionsButton", "click ConfigureControlsButton");
 		Assert.Equal(new Color(1f, 0f, 0f, 0.5f), Get<Image>("JumpButton").color);
 
 		Play("drag JumpButton 40 -20", "click ConfirmButton");
@@ -226,7 +226,7 @@ public class MenuTests : MenuTest
 	{
 		SaveData.SetBool("World1_2", true);
 		SaveData.SetInt("SavedGoldCount", 700, true);
-		Play("wait 0.1", "click OptionsButton", "click ResetGameButton", "click ResetYesButton", "prefs");
+		Play("click OptionsButton", "click ResetGameButton", "click ResetYesButton", "prefs");
 		Assert.Equal(2, Engine.Output.Count(line => line == "Scene loaded: MainMenu"));
 		Assert.Equal(State.Opening, MenuState);
 		Assert.False(Printed("World1_2 = 1") || Printed("SavedGoldCount = 700"));
@@ -235,7 +235,7 @@ public class MenuTests : MenuTest
 	[Fact]
 	public void M9_Quit_NoGoesBackYesQuits()
 	{
-		Play("wait 0.1", "click QuitButton", "click QuitNoButton");
+		Play("click QuitButton", "click QuitNoButton");
 		Assert.Equal(State.Opening, MenuState);
 		Assert.False(Printed("Application quit"));
 
@@ -259,7 +259,7 @@ public class MenuTests : MenuTest
 	[Fact]
 	public void M11_AchievementsPanel_SignsInWhenNeededAndOpensView()
 	{
-		Play("wait 0.1", "click AchievementsButton");
+		Play("click AchievementsButton");
 		Assert.True(Printed("Sound: sfxButton") && Printed("Achievements UI shown"));
 
 		NextRun(scene: "MainMenu");
