@@ -23,11 +23,11 @@ public class FadeCanvasGroup : MonoBehaviour
     }
 
     /// <summary>
-    /// Goes from the current alpha to 1 over duration seconds, after delay seconds.
+    /// Goes from the current alpha to 1 over duration seconds.
     /// </summary>
-    public void FadeIn(CustomEasing.EaseType easeType, float duration, float delay = 0f)
+    public void FadeIn(CustomEasing.EaseType easeType, float duration)
     {
-        StartFade(easeType, duration, delay, 1f);
+        StartFade(easeType, duration, 0f, 1f);
     }
 
     /// <summary>

@@ -372,6 +372,30 @@ public class GameManager : UnitySingleton<GameManager>
             OnEndOfLevel();
         }
     }
+
+    /// <summary>
+    /// Villagers saved over all adventure levels, the count the challenge levels are unlocked by.
+    /// </summary>
+    public static int SavedVillagerCount()
+    {
+        int count = 0;
+
+        for (int w = 1; w <= worldCount; w++)
+        {
+            for (int l = 1; l <= adventureLevelCount; l++)
+            {
+                for (int v = 0; v < villagerCount; v++)
+                {
+                    if (SaveData.GetBool("Found_" + adventureLevelPrefix + w + "_Level_" + l + "_Villager_" + v))
+                    {
+                        count++;
+                    }
+                }
+            }
+        }
+
+        return count;
+    }
     #endregion
 
     #region Private Properties
@@ -451,30 +475,6 @@ public class GameManager : UnitySingleton<GameManager>
     private string VillagerSaveName(int villagerId)
     {
         return "Found_" + levelPrefixName + "_Level_" + levelID + "_Villager_" + villagerId;
-    }
-
-    /// <summary>
-    /// Villagers saved over all adventure levels, the count the challenge levels are unlocked by.
-    /// </summary>
-    public static int SavedVillagerCount()
-    {
-        int count = 0;
-
-        for (int w = 1; w <= worldCount; w++)
-        {
-            for (int l = 1; l <= adventureLevelCount; l++)
-            {
-                for (int v = 0; v < villagerCount; v++)
-                {
-                    if (SaveData.GetBool("Found_" + adventureLevelPrefix + w + "_Level_" + l + "_Villager_" + v))
-                    {
-                        count++;
-                    }
-                }
-            }
-        }
-
-        return count;
     }
 
     /// <summary>

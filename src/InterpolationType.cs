@@ -3,6 +3,5 @@
 /// </summary>
 public enum InterpolationType
 {
-    Linear,
     Hermite
 }

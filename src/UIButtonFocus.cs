@@ -9,10 +9,6 @@ public class UIButtonFocus : MonoBehaviour
 {
     public void FocusButton()
     {
-        // A scene without an event system has nothing to select.
-        if (EventSystem.current != null)
-        {
-            EventSystem.current.SetSelectedGameObject(gameObject);
-        }
+        EventSystem.current.SetSelectedGameObject(gameObject);
     }
 }

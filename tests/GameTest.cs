@@ -1,4 +1,5 @@
-// Base of every test: a fresh stand-in world with its own saved-data folder, started as the example starts.
+// Base of every test: a fresh stand-in world with its own saved-data folder, started as the example starts;
+// a test fails when game code threw during it.
 using System;
 using System.IO;
 using UnityEngine;
@@ -8,16 +9,22 @@ using Xunit;
 
 public abstract class GameTest : IDisposable
 {
+	readonly string _prefsFolder = Directory.CreateTempSubdirectory("prefs").FullName;
+
 	protected GameTest()
 	{
-		Environment.SetEnvironmentVariable("PLAYERPREFS_DIR", Directory.CreateTempSubdirectory("prefs").FullName);
+		Environment.SetEnvironmentVariable("PLAYERPREFS_DIR", _prefsFolder);
 		Engine.Reset();
 		Scenes.Start("StartUp");
 	}
 
+	/// <summary>A run in which game code threw fails its test, though the engine went on.</summary>
 	public void Dispose()
 	{
+		string exception = Engine.Output.Find(line => line.StartsWith("Exception:"));
 		Engine.Reset();
+		Directory.Delete(_prefsFolder, true);
+		Assert.Null(exception);
 	}
 
 	protected static void Play(params string[] commands)
