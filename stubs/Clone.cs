@@ -1,7 +1,6 @@
 // Stand-in for the Unity engine's Instantiate (cloning a GameObject hierarchy the way the engine copies
 // saved fields): a plain replacement so the game's scripts run; not the vendor's code.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine.Events;
@@ -11,43 +10,17 @@ namespace UnityEngine
     /// <summary>
     /// Clones as the engine does: new component instances (field initialisers run), then the saved
     /// fields (public or [SerializeField]) copied, references into the cloned hierarchy pointed at the
-    /// clones, arrays, lists and [Serializable] classes copied, UnityEvent listeners copied into a new
+    /// clones, arrays and [Serializable] classes copied, UnityEvent listeners copied into a new
     /// event. Auto-properties, private and readonly fields keep what the new instance has.
     /// </summary>
     internal static class Cloner
     {
-        internal sealed class Placement
-        {
-            internal readonly Vector3 position;
-            internal readonly Quaternion rotation;
-
-            internal Placement(Vector3 position, Quaternion rotation)
-            {
-                this.position = position;
-                this.rotation = rotation;
-            }
-        }
-
         private static readonly Dictionary<Type, FieldInfo[]> _savedFields = new Dictionary<Type, FieldInfo[]>();
 
-        internal static Object Instantiate(Object original, Transform parent, bool worldPositionStays, Placement placement)
+        /// <summary>A clone of a GameObject or of a component's GameObject; position null keeps the source's.</summary>
+        internal static Object Instantiate(Object original, Transform parent, bool worldPositionStays, Vector3? position)
         {
-            if (Object.IsNull(original))
-            {
-                throw new ArgumentException("The Object you want to instantiate is null.");
-            }
-            GameObject source = original as GameObject;
-            if (source is null && original is Component component)
-            {
-                source = component.gameObjectField;
-            }
-            if (source is null)
-            {
-                Object copy = original.ShallowCopy();
-                copy.destroyed = false;
-                copy.objectName = original.name + "(Clone)";
-                return copy;
-            }
+            GameObject source = original as GameObject ?? ((Component)original).gameObjectField;
 
             Dictionary<object, object> map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
             List<KeyValuePair<Component, Component>> pairs = new List<KeyValuePair<Component, Component>>();
@@ -65,17 +38,15 @@ namespace UnityEngine
                 cloneTransform.parentField = parent;
                 parent.children.Add(cloneTransform);
                 clone.isTemplate = !live;
-                SetKept(clone, parent.gameObjectField.kept);
+                Engine.SetKept(clone, parent.gameObjectField.kept);
             }
-            if (placement != null)
+            if (position.HasValue)
             {
-                cloneTransform.position = placement.position;
-                cloneTransform.rotation = placement.rotation;
+                cloneTransform.position = position.Value;
             }
             else if (parent is null || worldPositionStays)
             {
                 cloneTransform.position = source.transformField.position;
-                cloneTransform.rotation = source.transformField.rotation;
             }
 
             if (live)
@@ -105,7 +76,6 @@ namespace UnityEngine
             Transform sourceTransform = source.transformField;
             Transform cloneTransform = sourceTransform is RectTransform ? new RectTransform() : new Transform();
             cloneTransform.localPositionField = sourceTransform.localPositionField;
-            cloneTransform.localRotationField = sourceTransform.localRotationField;
             cloneTransform.localScaleField = sourceTransform.localScaleField;
             if (sourceTransform is RectTransform sourceRect)
             {
@@ -134,15 +104,6 @@ namespace UnityEngine
                 cloneTransform.children.Add(childClone.transformField);
             }
             return clone;
-        }
-
-        private static void SetKept(GameObject go, bool kept)
-        {
-            go.kept = kept;
-            foreach (Transform child in go.transformField.children)
-            {
-                SetKept(child.gameObjectField, kept);
-            }
         }
 
         private static void MarkTemplate(GameObject go)
@@ -213,10 +174,6 @@ namespace UnityEngine
             {
                 return type.GetArrayRank() == 1 && IsSavable(type.GetElementType());
             }
-            if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>))
-            {
-                return IsSavable(type.GetGenericArguments()[0]);
-            }
             bool engineType = type.Namespace != null && type.Namespace.StartsWith("UnityEngine");
             bool systemType = type.Namespace != null && type.Namespace.StartsWith("System");
             if (type.IsValueType)
@@ -252,15 +209,6 @@ namespace UnityEngine
                 for (int i = 0; i < array.Length; i++)
                 {
                     copy.SetValue(CopyValue(array.GetValue(i), map), i);
-                }
-                return copy;
-            }
-            if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>))
-            {
-                IList copy = (IList)Activator.CreateInstance(type);
-                foreach (object item in (IList)value)
-                {
-                    copy.Add(CopyValue(item, map));
                 }
                 return copy;
             }

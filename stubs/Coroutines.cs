@@ -6,12 +6,8 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public class YieldInstruction
-    {
-    }
-
     /// <summary>Resumes the coroutine once that many seconds of scaled time have passed.</summary>
-    public sealed class WaitForSeconds : YieldInstruction
+    public sealed class WaitForSeconds
     {
         internal readonly float seconds;
 
@@ -22,12 +18,12 @@ namespace UnityEngine
     }
 
     /// <summary>Resumes the coroutine at the end of the frame, after every Update and coroutine.</summary>
-    public sealed class WaitForEndOfFrame : YieldInstruction
+    public sealed class WaitForEndOfFrame
     {
     }
 
     /// <summary>A running coroutine: a stack of enumerators (nested ones on top) and what it waits for.</summary>
-    public sealed class Coroutine : YieldInstruction
+    public sealed class Coroutine
     {
         internal MonoBehaviour owner;
         internal IEnumerator root;
@@ -38,7 +34,6 @@ namespace UnityEngine
         internal double resumeTime = double.NegativeInfinity;
         internal bool waitEndOfFrame;
         internal int endOfFrameFrame;
-        internal Coroutine waitFor;
 
         internal Coroutine()
         {
@@ -59,7 +54,6 @@ namespace UnityEngine
             GameObject go = owner.gameObjectField;
             if (owner.destroyed || go is null || !go.isLive || !go.activeInHierarchy)
             {
-                Debug.Log("Coroutine couldn't be started because the game object '" + owner.name + "' is inactive!");
                 return null;
             }
             Coroutine coroutine = new Coroutine();
@@ -128,7 +122,6 @@ namespace UnityEngine
                 coroutine.yieldFrame = frameCount;
                 coroutine.resumeTime = double.NegativeInfinity;
                 coroutine.waitEndOfFrame = false;
-                coroutine.waitFor = null;
                 if (yielded is WaitForSeconds wait)
                 {
                     coroutine.resumeTime = time + wait.seconds;
@@ -137,10 +130,6 @@ namespace UnityEngine
                 {
                     coroutine.waitEndOfFrame = true;
                     coroutine.endOfFrameFrame = _inEndOfFrame ? frameCount + 1 : frameCount;
-                }
-                else if (yielded is Coroutine other && !other.done)
-                {
-                    coroutine.waitFor = other;
                 }
                 return;
             }
@@ -169,15 +158,6 @@ namespace UnityEngine
                     }
                     if (coroutine.waitEndOfFrame)
                     {
-                        continue;
-                    }
-                    if (coroutine.waitFor != null)
-                    {
-                        if (coroutine.waitFor.done)
-                        {
-                            coroutine.waitFor = null;
-                            Step(coroutine);
-                        }
                         continue;
                     }
                     if (frameCount > coroutine.yieldFrame && time >= coroutine.resumeTime - TimeTolerance)

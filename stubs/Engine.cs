@@ -26,7 +26,6 @@ namespace UnityEngine
         private static readonly List<KeyValuePair<Object, double>> _pendingDestroys = new List<KeyValuePair<Object, double>>();
 
         private static readonly Dictionary<string, Action> _sceneBuilders = new Dictionary<string, Action>();
-        private static readonly List<string> _sceneNames = new List<string>();
         private static string _pendingScene;
         internal static Scene activeScene;
 
@@ -88,7 +87,6 @@ namespace UnityEngine
             Resources.ClearCache();
 
             _sceneBuilders.Clear();
-            _sceneNames.Clear();
             _pendingScene = null;
             activeScene = default(Scene);
 
@@ -112,10 +110,6 @@ namespace UnityEngine
         /// <summary>The builder that creates a scene's objects when that scene loads.</summary>
         public static void RegisterScene(string name, Action build)
         {
-            if (!_sceneBuilders.ContainsKey(name))
-            {
-                _sceneNames.Add(name);
-            }
             _sceneBuilders[name] = build;
         }
 
@@ -242,7 +236,7 @@ namespace UnityEngine
                 SceneManager.RaiseSceneUnloaded(previous);
             }
 
-            activeScene = new Scene(name, _sceneNames.IndexOf(name));
+            activeScene = new Scene(name);
             building = true;
             try
             {
@@ -382,7 +376,6 @@ namespace UnityEngine
             bool wasActive = go.activeInHierarchy;
             Vector3 worldPosition = transform.position;
             Vector3 worldScale = transform.lossyScale;
-            Quaternion worldRotation = transform.rotation;
 
             if (!(transform.parentField is null))
             {
@@ -406,7 +399,6 @@ namespace UnityEngine
             if (worldPositionStays)
             {
                 transform.position = worldPosition;
-                transform.rotation = worldRotation;
                 Vector3 parentScale = parent is null ? Vector3.one : parent.lossyScale;
                 transform.localScaleField = new Vector3(Transform.Divide(worldScale.x, parentScale.x),
                     Transform.Divide(worldScale.y, parentScale.y), Transform.Divide(worldScale.z, parentScale.z));
@@ -421,19 +413,15 @@ namespace UnityEngine
             {
                 go = component.gameObjectField;
             }
-            if (go is null || !go.isLive || go.destroyed)
+            // Only a live root object is kept; anything else is left as it is.
+            if (go is null || !go.isLive || go.destroyed || !(go.transformField.parentField is null))
             {
-                return;
-            }
-            if (!(go.transformField.parentField is null))
-            {
-                Debug.Log("DontDestroyOnLoad only works for root GameObjects or components on root GameObjects.");
                 return;
             }
             SetKept(go, true);
         }
 
-        private static void SetKept(GameObject go, bool kept)
+        internal static void SetKept(GameObject go, bool kept)
         {
             go.kept = kept;
             foreach (Transform child in go.transformField.children)

@@ -53,11 +53,6 @@ namespace UnityEngine
             get { return transformField; }
         }
 
-        public GameObject gameObject
-        {
-            get { return this; }
-        }
-
         public string tag
         {
             get { return _tag; }
@@ -150,7 +145,6 @@ namespace UnityEngine
             Transform old = transformField;
             RectTransform rect = new RectTransform();
             rect.localPositionField = old.localPositionField;
-            rect.localRotationField = old.localRotationField;
             rect.localScaleField = old.localScaleField;
             rect.parentField = old.parentField;
             rect.children.AddRange(old.children);

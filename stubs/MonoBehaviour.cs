@@ -71,40 +71,30 @@ namespace UnityEngine
         {
             return gameObjectField.GetComponentInParent<T>();
         }
-
-        public void SendMessage(string methodName)
-        {
-            gameObjectField.SendMessage(methodName);
-        }
-
-        public void SendMessage(string methodName, object value)
-        {
-            gameObjectField.SendMessage(methodName, value);
-        }
     }
 
     public class Behaviour : Component
     {
         [SerializeField]
-        private bool m_Enabled = true;
+        private bool _enabled = true;
 
         public bool enabled
         {
-            get { return m_Enabled; }
+            get { return _enabled; }
             set
             {
-                if (m_Enabled == value)
+                if (_enabled == value)
                 {
                     return;
                 }
-                m_Enabled = value;
+                _enabled = value;
                 EnabledChanged();
             }
         }
 
         public bool isActiveAndEnabled
         {
-            get { return m_Enabled && !(gameObjectField is null) && gameObjectField.activeInHierarchy; }
+            get { return _enabled && !(gameObjectField is null) && gameObjectField.activeInHierarchy; }
         }
 
         internal virtual void EnabledChanged()
@@ -128,26 +118,12 @@ namespace UnityEngine
             return Engine.StartCoroutine(this, routine, null);
         }
 
+        /// <summary>Starts the coroutine method of that name (no parameters); null when there is none.</summary>
         public Coroutine StartCoroutine(string methodName)
         {
-            return StartCoroutine(methodName, null);
-        }
-
-        public Coroutine StartCoroutine(string methodName, object value)
-        {
-            MethodInfo method = Engine.FindMethod(GetType(), methodName, value == null ? 0 : 1);
-            if (method == null && value == null)
-            {
-                method = Engine.FindMethod(GetType(), methodName, 1);
-            }
-            if (method == null || !typeof(IEnumerator).IsAssignableFrom(method.ReturnType))
-            {
-                Debug.Log("Coroutine '" + methodName + "' couldn't be started!");
-                return null;
-            }
-            object[] arguments = method.GetParameters().Length == 0 ? null : new object[] { value };
-            IEnumerator routine = (IEnumerator)method.Invoke(this, arguments);
-            return Engine.StartCoroutine(this, routine, methodName);
+            MethodInfo method = Engine.FindMethod(GetType(), methodName, 0);
+            IEnumerator routine = method == null ? null : method.Invoke(this, null) as IEnumerator;
+            return routine == null ? null : Engine.StartCoroutine(this, routine, methodName);
         }
 
         public void StopCoroutine(IEnumerator routine)

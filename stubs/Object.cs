@@ -12,10 +12,9 @@ namespace UnityEngine
     }
 
     /// <summary>Base of the inspector attributes that decorate fields.</summary>
-    [AttributeUsage(AttributeTargets.Field, Inherited = true, AllowMultiple = false)]
+    [AttributeUsage(AttributeTargets.Field)]
     public abstract class PropertyAttribute : Attribute
     {
-        public int order { get; set; }
     }
 
     /// <summary>
@@ -71,26 +70,12 @@ namespace UnityEngine
 
         public override bool Equals(object other)
         {
-            if (other is null)
-            {
-                return destroyed;
-            }
-            return ReferenceEquals(this, other);
+            return other is null ? destroyed : ReferenceEquals(this, other);
         }
 
         public override int GetHashCode()
         {
-            return System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this);
-        }
-
-        public override string ToString()
-        {
-            return name + " (" + GetType().FullName + ")";
-        }
-
-        internal Object ShallowCopy()
-        {
-            return (Object)MemberwiseClone();
+            return base.GetHashCode();
         }
 
         #region Destroy
@@ -154,7 +139,7 @@ namespace UnityEngine
 
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
-            return (T)Cloner.Instantiate(original, null, false, new Cloner.Placement(position, rotation));
+            return (T)Cloner.Instantiate(original, null, false, position);
         }
         #endregion
     }

@@ -7,21 +7,17 @@ namespace UnityEngine.SceneManagement
 {
     public enum LoadSceneMode
     {
-        Single,
-        Additive
+        Single
     }
 
+    /// <summary>A loaded scene, known by its name; the default value is no scene.</summary>
     public struct Scene
     {
         private readonly string _name;
-        private readonly int _buildIndex;
-        private readonly bool _valid;
 
-        internal Scene(string name, int buildIndex)
+        internal Scene(string name)
         {
             _name = name;
-            _buildIndex = buildIndex;
-            _valid = true;
         }
 
         public string name
@@ -29,14 +25,9 @@ namespace UnityEngine.SceneManagement
             get { return _name ?? ""; }
         }
 
-        public int buildIndex
-        {
-            get { return _valid ? _buildIndex : -1; }
-        }
-
         public bool IsValid()
         {
-            return _valid;
+            return _name != null;
         }
     }
 

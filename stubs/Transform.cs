@@ -1,20 +1,18 @@
 // Stand-in for the Unity engine's Transform and RectTransform (hierarchy, positions, sibling order):
 // a plain replacement so the game's scripts run; not the vendor's code.
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
     /// <summary>
     /// Position in the hierarchy. World position is the parent's position plus the local position
-    /// scaled by the parent's scale (rotation is kept but not applied to positions).
+    /// scaled by the parent's scale (there is no rotation).
     /// </summary>
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         internal Transform parentField;
         internal readonly List<Transform> children = new List<Transform>();
         internal Vector3 localPositionField;
-        internal Quaternion localRotationField = Quaternion.identity;
         internal Vector3 localScaleField = Vector3.one;
 
         public Vector3 localPosition
@@ -33,12 +31,6 @@ namespace UnityEngine
         {
             get { return parentField is null ? localPositionField : parentField.TransformPoint(localPositionField); }
             set { localPositionField = parentField is null ? value : parentField.InverseTransformPoint(value); }
-        }
-
-        internal Quaternion rotation
-        {
-            get { return parentField is null ? localRotationField : parentField.rotation * localRotationField; }
-            set { localRotationField = parentField is null ? value : Quaternion.Inverse(parentField.rotation) * value; }
         }
 
         internal Vector3 lossyScale
@@ -134,11 +126,6 @@ namespace UnityEngine
         public void SetSiblingIndex(int index)
         {
             Engine.MoveSibling(this, index);
-        }
-
-        public IEnumerator GetEnumerator()
-        {
-            return new List<Transform>(children).GetEnumerator();
         }
         #endregion
     }
