@@ -246,10 +246,6 @@ public static class Commands
 			{
 				return "is hidden: " + t.name + " blocks raycasts";
 			}
-			if (group != null && group.enabled && group.ignoreParentGroups)
-			{
-				break;
-			}
 		}
 		return null;
 	}

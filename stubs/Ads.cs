@@ -6,11 +6,8 @@ namespace GoogleMobileAds.Api
 {
     public static class MobileAds
     {
-        internal static bool initialized;
-
         public static void Initialize(string appId)
         {
-            initialized = true;
         }
     }
 
@@ -27,7 +24,6 @@ namespace GoogleMobileAds.Api
 
     public class AdFailedToLoadEventArgs : EventArgs
     {
-        public string Message { get; set; }
     }
 
     /// <summary>
@@ -55,7 +51,6 @@ namespace GoogleMobileAds.Api
         {
             failingLoads = 0;
             loadRequests = 0;
-            MobileAds.initialized = false;
         }
 
         public void LoadAd(AdRequest request)
@@ -72,7 +67,7 @@ namespace GoogleMobileAds.Api
                 UnityEngine.Engine.Print("Ad failed to load");
                 if (OnAdFailedToLoad != null)
                 {
-                    OnAdFailedToLoad(this, new AdFailedToLoadEventArgs { Message = "No fill" });
+                    OnAdFailedToLoad(this, new AdFailedToLoadEventArgs());
                 }
                 return;
             }

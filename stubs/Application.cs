@@ -38,7 +38,7 @@ namespace UnityEngine
     {
         public static void Log(object message)
         {
-            Engine.Print("Log: " + (message == null ? "Null" : message.ToString()));
+            Engine.Print("Log: " + message);
         }
     }
 
@@ -71,17 +71,16 @@ namespace UnityEngine
 
     public static class Screen
     {
-        public static int width { get { return 1920; } }
-        public static int height { get { return 1080; } }
+        public const int width = 1920;
+        public const int height = 1080;
     }
 
     /// <summary>
-    /// Loads from the Resources folder beside the program: audio files become blank AudioClips named after
-    /// the file, .prefab files GameObject templates with one SpriteRenderer; null when nothing is there.
+    /// Loads from the Resources folder beside the program: a .prefab file becomes a GameObject template
+    /// with one SpriteRenderer, any other file a blank AudioClip named after it; null when nothing is there.
     /// </summary>
     public static class Resources
     {
-        private static readonly string[] _audioExtensions = { ".wav", ".mp3", ".ogg", ".aif", ".aiff" };
         private static readonly Dictionary<string, Object> _loaded = new Dictionary<string, Object>();
 
         internal static void ClearCache()
@@ -106,14 +105,9 @@ namespace UnityEngine
 
         private static Object Find(string path)
         {
-            string relative = path.Replace('\\', '/').Trim('/');
-            int slash = relative.LastIndexOf('/');
-            string folder = Path.Combine(AppContext.BaseDirectory, "Resources");
-            if (slash >= 0)
-            {
-                folder = Path.Combine(folder, relative.Substring(0, slash));
-            }
-            string name = relative.Substring(slash + 1);
+            string full = Path.Combine(AppContext.BaseDirectory, "Resources", path.Replace('\\', '/').Trim('/'));
+            string folder = Path.GetDirectoryName(full);
+            string name = Path.GetFileName(full);
             if (!Directory.Exists(folder))
             {
                 return null;
@@ -126,83 +120,44 @@ namespace UnityEngine
                 {
                     continue;
                 }
-                string extension = Path.GetExtension(file).ToLowerInvariant();
-                if (Array.IndexOf(_audioExtensions, extension) >= 0)
-                {
-                    AudioClip clip = new AudioClip();
-                    clip.name = name;
-                    return clip;
-                }
-                if (extension == ".prefab")
+                if (Path.GetExtension(file).ToLowerInvariant() == ".prefab")
                 {
                     GameObject template = Engine.CreatePrefab(name);
                     template.AddComponent<SpriteRenderer>();
                     return template;
                 }
+                AudioClip clip = new AudioClip();
+                clip.name = name;
+                return clip;
             }
             return null;
         }
     }
 
-    /// <summary>The Android bridge of a stand-in device whose UI mode is "normal", not "television".</summary>
+    /// <summary>The Android bridge of a stand-in device: its UI mode is 1 (normal), television is 4.</summary>
     public class AndroidJavaObject
     {
-        internal readonly string className;
-        internal readonly object value;
-
-        public AndroidJavaObject(string className, params object[] args)
-        {
-            this.className = className;
-            value = args != null && args.Length > 0 ? args[0] : null;
-        }
-
         public T GetStatic<T>(string fieldName)
         {
-            switch (className + "." + fieldName)
-            {
-                case "com.unity3d.player.UnityPlayer.currentActivity":
-                    return As<T>(new AndroidJavaObject("android.app.Activity"));
-                case "android.content.Context.UI_MODE_SERVICE":
-                    return As<T>("uimode");
-                case "android.content.res.Configuration.UI_MODE_TYPE_NORMAL":
-                    return As<T>(1);
-                case "android.content.res.Configuration.UI_MODE_TYPE_TELEVISION":
-                    return As<T>(4);
-                default:
-                    return default(T);
-            }
+            return Answer<T>(fieldName == "UI_MODE_TYPE_TELEVISION" ? 4 : 1);
         }
 
         public T Call<T>(string methodName, params object[] args)
         {
-            switch (className + "." + methodName)
-            {
-                case "android.app.Activity.getSystemService":
-                    return As<T>(new AndroidJavaObject("android.app.UiModeManager"));
-                case "android.app.UiModeManager.getCurrentModeType":
-                    return As<T>(1);
-                default:
-                    return default(T);
-            }
+            return Answer<T>(1);
         }
 
-        private static T As<T>(object result)
+        /// <summary>The number for an int, else a new bridge object.</summary>
+        private static T Answer<T>(int number)
         {
-            if (result is T typed)
-            {
-                return typed;
-            }
-            if (typeof(T) == typeof(AndroidJavaObject))
-            {
-                return (T)(object)new AndroidJavaObject("java.lang.Object", result);
-            }
-            return default(T);
+            object answer = typeof(T) == typeof(int) ? number : new AndroidJavaObject();
+            return (T)answer;
         }
     }
 
     public class AndroidJavaClass : AndroidJavaObject
     {
-        public AndroidJavaClass(string className) : base(className)
+        public AndroidJavaClass(string className)
         {
         }
     }

@@ -1,95 +1,74 @@
 // Stand-in for the Unity engine's event system (UnityEngine.EventSystems: EventSystem, selection,
 // RaycastAll, PointerEventData, RaycastResult and the handler interfaces): a plain replacement so the
 // game's scripts run; not the vendor's code.
+using System;
 using System.Collections.Generic;
 using UnityEngine.UI;
 
 namespace UnityEngine.EventSystems
 {
-    public interface IEventSystemHandler
-    {
-    }
-
-    public interface IPointerEnterHandler : IEventSystemHandler
-    {
-        void OnPointerEnter(PointerEventData eventData);
-    }
-
-    public interface IPointerExitHandler : IEventSystemHandler
+    public interface IPointerExitHandler
     {
         void OnPointerExit(PointerEventData eventData);
     }
 
-    public interface IPointerDownHandler : IEventSystemHandler
+    public interface IPointerDownHandler
     {
         void OnPointerDown(PointerEventData eventData);
     }
 
-    public interface IPointerUpHandler : IEventSystemHandler
+    public interface IPointerUpHandler
     {
         void OnPointerUp(PointerEventData eventData);
     }
 
-    public interface IPointerClickHandler : IEventSystemHandler
+    public interface IPointerClickHandler
     {
         void OnPointerClick(PointerEventData eventData);
     }
 
-    public interface IBeginDragHandler : IEventSystemHandler
+    public interface IBeginDragHandler
     {
         void OnBeginDrag(PointerEventData eventData);
     }
 
-    public interface IDragHandler : IEventSystemHandler
+    public interface IDragHandler
     {
         void OnDrag(PointerEventData eventData);
     }
 
-    public interface IEndDragHandler : IEventSystemHandler
+    public interface IEndDragHandler
     {
         void OnEndDrag(PointerEventData eventData);
     }
 
-    public interface ISubmitHandler : IEventSystemHandler
+    public interface ISubmitHandler
     {
         void OnSubmit(BaseEventData eventData);
     }
 
     public class BaseEventData
     {
-        private readonly EventSystem _eventSystem;
-
-        public BaseEventData(EventSystem eventSystem)
-        {
-            _eventSystem = eventSystem;
-        }
-
-        public EventSystem currentEventSystem
-        {
-            get { return _eventSystem; }
-        }
     }
 
     public class PointerEventData : BaseEventData
     {
-        public PointerEventData(EventSystem eventSystem) : base(eventSystem)
+        public Vector2 position;
+
+        public PointerEventData(EventSystem eventSystem)
         {
         }
-
-        public Vector2 position { get; set; }
     }
 
     public struct RaycastResult
     {
-        public GameObject gameObject { get; set; }
-        public int index;
-        public Vector2 screenPosition;
+        public GameObject gameObject;
     }
 
     /// <summary>
     /// The current event system is the first enabled one. RaycastAll finds the enabled Images and Texts
-    /// (raycastTarget on, not under a CanvasGroup that blocks no raycasts) on active objects whose rect
-    /// holds the point, front first: later in the hierarchy (later sibling, deeper child) is in front.
+    /// (not under a CanvasGroup that blocks no raycasts) on active objects whose rect holds the point,
+    /// front first: later in the hierarchy (later sibling, deeper child) is in front.
     /// </summary>
     public class EventSystem : MonoBehaviour
     {
@@ -99,15 +78,6 @@ namespace UnityEngine.EventSystems
         public static EventSystem current
         {
             get { return _systems.Count > 0 ? _systems[0] : null; }
-            set
-            {
-                int index = Engine.IndexOfReference(_systems, value);
-                if (index > 0)
-                {
-                    _systems.RemoveAt(index);
-                    _systems.Insert(0, value);
-                }
-            }
         }
 
         internal static void ResetAll()
@@ -142,38 +112,28 @@ namespace UnityEngine.EventSystems
         public void RaycastAll(PointerEventData eventData, List<RaycastResult> raycastResults)
         {
             raycastResults.Clear();
-            List<Graphic> hits = new List<Graphic>();
+            List<GameObject> hits = new List<GameObject>();
             foreach (GameObject root in Engine.Roots())
             {
                 CollectHits(root, eventData.position, hits);
             }
             for (int i = hits.Count - 1; i >= 0; i--)
             {
-                RaycastResult result = new RaycastResult();
-                result.gameObject = hits[i].gameObject;
-                result.index = raycastResults.Count;
-                result.screenPosition = eventData.position;
-                raycastResults.Add(result);
+                raycastResults.Add(new RaycastResult { gameObject = hits[i] });
             }
         }
 
-        private static void CollectHits(GameObject go, Vector2 point, List<Graphic> hits)
+        private static void CollectHits(GameObject go, Vector2 point, List<GameObject> hits)
         {
             if (!go.activeInHierarchy)
             {
                 return;
             }
             RectTransform rect = go.transform as RectTransform;
-            if (rect != null && rect.Contains(point) && !BlockedByGroup(go))
+            if (rect != null && rect.Contains(point) && !BlockedByGroup(go)
+                && Array.Exists(go.GetComponents<Graphic>(), graphic => graphic.enabled))
             {
-                foreach (Graphic graphic in go.GetComponents<Graphic>())
-                {
-                    if (graphic.enabled && graphic.raycastTarget)
-                    {
-                        hits.Add(graphic);
-                        break;
-                    }
-                }
+                hits.Add(go);
             }
             for (int i = 0; i < go.transform.childCount; i++)
             {
@@ -187,17 +147,9 @@ namespace UnityEngine.EventSystems
             {
                 foreach (CanvasGroup group in t.GetComponents<CanvasGroup>())
                 {
-                    if (!group.enabled)
-                    {
-                        continue;
-                    }
-                    if (!group.blocksRaycasts)
+                    if (group.enabled && !group.blocksRaycasts)
                     {
                         return true;
-                    }
-                    if (group.ignoreParentGroups)
-                    {
-                        return false;
                     }
                 }
             }

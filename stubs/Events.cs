@@ -12,10 +12,9 @@ namespace UnityEngine.Events
     /// <summary>
     /// Listeners added from outside game code (a scene or prefab being set up, as an inspector would)
     /// are saved with the object: Instantiate copies them into the clone's new event, pointed at the
-    /// clone's components, and game code's RemoveListener/RemoveAllListeners leave them alone, as they
-    /// leave inspector-set listeners. Listeners added by game code are runtime ones. Saved ones run first.
+    /// clone's components, and game code's RemoveListener leaves them alone, as it leaves
+    /// inspector-set listeners. Listeners added by game code are runtime ones. Saved ones run first.
     /// </summary>
-    [Serializable]
     public abstract class UnityEventBase
     {
         private readonly List<Delegate> _saved = new List<Delegate>();
@@ -46,20 +45,20 @@ namespace UnityEngine.Events
             }
         }
 
-        public void RemoveAllListeners()
-        {
-            _runtime.Clear();
-            if (UnityEngine.Engine.gameDepth == 0)
-            {
-                _saved.Clear();
-            }
-        }
-
-        protected List<Delegate> Listeners()
+        /// <summary>Calls each listener, saved ones first, as game code.</summary>
+        protected void Raise(Action<Delegate> call)
         {
             List<Delegate> all = new List<Delegate>(_saved);
             all.AddRange(_runtime);
-            return all;
+            UnityEngine.Engine.gameDepth++;
+            try
+            {
+                all.ForEach(call);
+            }
+            finally
+            {
+                UnityEngine.Engine.gameDepth--;
+            }
         }
 
         internal UnityEventBase CloneForInstantiate(Dictionary<object, object> map)
@@ -81,7 +80,6 @@ namespace UnityEngine.Events
         }
     }
 
-    [Serializable]
     public class UnityEvent : UnityEventBase
     {
         public void AddListener(UnityAction call)
@@ -96,22 +94,10 @@ namespace UnityEngine.Events
 
         public void Invoke()
         {
-            UnityEngine.Engine.gameDepth++;
-            try
-            {
-                foreach (Delegate listener in Listeners())
-                {
-                    ((UnityAction)listener)();
-                }
-            }
-            finally
-            {
-                UnityEngine.Engine.gameDepth--;
-            }
+            Raise(listener => ((UnityAction)listener)());
         }
     }
 
-    [Serializable]
     public class UnityEvent<T0> : UnityEventBase
     {
         public void AddListener(UnityAction<T0> call)
@@ -119,25 +105,9 @@ namespace UnityEngine.Events
             AddDelegate(call);
         }
 
-        public void RemoveListener(UnityAction<T0> call)
-        {
-            RemoveDelegate(call);
-        }
-
         public void Invoke(T0 arg0)
         {
-            UnityEngine.Engine.gameDepth++;
-            try
-            {
-                foreach (Delegate listener in Listeners())
-                {
-                    ((UnityAction<T0>)listener)(arg0);
-                }
-            }
-            finally
-            {
-                UnityEngine.Engine.gameDepth--;
-            }
+            Raise(listener => ((UnityAction<T0>)listener)(arg0));
         }
     }
 }

@@ -119,19 +119,19 @@ namespace UnityEngine
             Values[key] = value ?? "";
         }
 
-        public static int GetInt(string key, int defaultValue = 0)
+        public static int GetInt(string key, int defaultValue)
         {
             object value;
             return Values.TryGetValue(key, out value) && value is int ? (int)value : defaultValue;
         }
 
-        public static float GetFloat(string key, float defaultValue = 0f)
+        public static float GetFloat(string key, float defaultValue)
         {
             object value;
             return Values.TryGetValue(key, out value) && value is float ? (float)value : defaultValue;
         }
 
-        public static string GetString(string key, string defaultValue = "")
+        public static string GetString(string key, string defaultValue)
         {
             object value;
             return Values.TryGetValue(key, out value) && value is string ? (string)value : defaultValue;

@@ -7,16 +7,10 @@ using UnityEngine.SocialPlatforms;
 
 namespace UnityEngine.SocialPlatforms
 {
-    public interface ILocalUser
-    {
-        bool authenticated { get; }
-        void Authenticate(Action<bool> callback);
-    }
-
     public interface IAchievement
     {
-        string id { get; set; }
-        double percentCompleted { get; set; }
+        string id { get; }
+        double percentCompleted { get; }
         bool completed { get; }
     }
 }
@@ -30,9 +24,9 @@ namespace UnityEngine
     /// </summary>
     public static class Social
     {
-        private sealed class LocalUser : ILocalUser
+        public sealed class LocalUser
         {
-            public bool authenticated { get; internal set; }
+            public bool authenticated { get; private set; }
 
             public void Authenticate(Action<bool> callback)
             {
@@ -62,7 +56,7 @@ namespace UnityEngine
             _localUser = new LocalUser();
         }
 
-        public static ILocalUser localUser
+        public static LocalUser localUser
         {
             get { return _localUser; }
         }
