@@ -16,7 +16,7 @@ namespace UnityEngine
         internal bool kept;
         private string _tag = "Untagged";
 
-        public GameObject() : this("New Game Object")
+        public GameObject() : this("GameObject")
         {
         }
 
