@@ -20,7 +20,7 @@ namespace UnityEngine
         /// <summary>A clone of a GameObject or of a component's GameObject; position null keeps the source's.</summary>
         internal static Object Instantiate(Object original, Transform parent, bool worldPositionStays, Vector3? position)
         {
-            GameObject source = original as GameObject ?? ((Component)original).gameObjectField;
+            GameObject source = Engine.OwnerOf(original);
 
             Dictionary<object, object> map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
             List<KeyValuePair<Component, Component>> pairs = new List<KeyValuePair<Component, Component>>();

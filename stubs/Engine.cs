@@ -56,17 +56,7 @@ namespace UnityEngine
         {
             building = false;
             // The running scene is unloaded first, as on quitting, so its sceneUnloaded handlers run.
-            if (activeScene.IsValid())
-            {
-                foreach (GameObject root in rootObjects.ToArray())
-                {
-                    if (!root.kept)
-                    {
-                        DestroyNow(root);
-                    }
-                }
-                SceneManager.RaiseSceneUnloaded(activeScene);
-            }
+            UnloadScene();
             for (int pass = 0; pass < 10 && rootObjects.Count > 0; pass++)
             {
                 foreach (GameObject root in rootObjects.ToArray())
@@ -224,20 +214,7 @@ namespace UnityEngine
         /// <summary>Unload the objects not kept, raise sceneUnloaded, build, Awake/OnEnable, raise sceneLoaded.</summary>
         private static void LoadNow(string name)
         {
-            Scene previous = activeScene;
-            foreach (GameObject root in rootObjects.ToArray())
-            {
-                if (!root.kept)
-                {
-                    DestroyNow(root);
-                }
-            }
-            _pendingDestroys.RemoveAll(p => p.Key.destroyed);
-            if (previous.IsValid())
-            {
-                SceneManager.RaiseSceneUnloaded(previous);
-            }
-
+            UnloadScene();
             activeScene = new Scene(name);
             building = true;
             try
@@ -254,6 +231,23 @@ namespace UnityEngine
             }
             Print("Scene loaded: " + name);
             SceneManager.RaiseSceneLoaded(activeScene, LoadSceneMode.Single);
+        }
+
+        /// <summary>Destroys the objects not kept, then raises sceneUnloaded for the active scene, if any.</summary>
+        private static void UnloadScene()
+        {
+            foreach (GameObject root in rootObjects.ToArray())
+            {
+                if (!root.kept)
+                {
+                    DestroyNow(root);
+                }
+            }
+            _pendingDestroys.RemoveAll(p => p.Key.destroyed);
+            if (activeScene.IsValid())
+            {
+                SceneManager.RaiseSceneUnloaded(activeScene);
+            }
         }
         #endregion
 
@@ -410,17 +404,19 @@ namespace UnityEngine
 
         internal static void Keep(Object target)
         {
-            GameObject go = target as GameObject;
-            if (go is null && target is Component component)
-            {
-                go = component.gameObjectField;
-            }
+            GameObject go = OwnerOf(target);
             // Only a live root object is kept; anything else is left as it is.
             if (go is null || !go.isLive || go.destroyed || !(go.transformField.parentField is null))
             {
                 return;
             }
             SetKept(go, true);
+        }
+
+        /// <summary>The GameObject itself, or the one a component is on.</summary>
+        internal static GameObject OwnerOf(Object obj)
+        {
+            return obj as GameObject ?? (obj as Component)?.gameObjectField;
         }
 
         internal static void SetKept(GameObject go, bool kept)
@@ -545,12 +541,7 @@ namespace UnityEngine
             {
                 if (component is MonoBehaviour behaviour)
                 {
-                    StopCoroutines(behaviour, c => true);
-                    if (behaviour.enableCalled)
-                    {
-                        behaviour.enableCalled = false;
-                        CallMessage(behaviour, "OnDisable");
-                    }
+                    StopAndDisable(behaviour);
                 }
             }
             foreach (Transform child in go.transformField.children.ToArray())
@@ -559,6 +550,17 @@ namespace UnityEngine
                 {
                     DeactivateTree(child.gameObjectField);
                 }
+            }
+        }
+
+        /// <summary>Its coroutines stop, and OnDisable when OnEnable was the last call.</summary>
+        private static void StopAndDisable(MonoBehaviour behaviour)
+        {
+            StopCoroutines(behaviour, c => true);
+            if (behaviour.enableCalled)
+            {
+                behaviour.enableCalled = false;
+                CallMessage(behaviour, "OnDisable");
             }
         }
 
@@ -599,11 +601,7 @@ namespace UnityEngine
             {
                 return;
             }
-            GameObject go = obj as GameObject;
-            if (go is null && obj is Component component)
-            {
-                go = component.gameObjectField;
-            }
+            GameObject go = OwnerOf(obj);
             if (go is null || go.isTemplate)
             {
                 return;
@@ -707,12 +705,7 @@ namespace UnityEngine
         {
             if (component is MonoBehaviour behaviour)
             {
-                StopCoroutines(behaviour, c => true);
-                if (behaviour.enableCalled)
-                {
-                    behaviour.enableCalled = false;
-                    CallMessage(behaviour, "OnDisable");
-                }
+                StopAndDisable(behaviour);
                 if (behaviour.awoken)
                 {
                     CallMessage(behaviour, "OnDestroy");
