@@ -56,12 +56,12 @@ public class CardBigController : MonoBehaviour
 
         if (SaveData.GetBool(acquiredSaveKey))
         {
-            PlaySfx(UnitySingleton<MainMenuManager>.Instance.sfxButtonError);
+            UnitySingleton<AudioManager>.Instance.PlayOneShot(UnitySingleton<MainMenuManager>.Instance.sfxButtonError, 1f);
         }
         else if (savedGoldCount < price)
         {
             guiManager.menuState = GuiManagerMainMenu.MenuState.CardBuyingWarning;
-            PlaySfx(UnitySingleton<MainMenuManager>.Instance.sfxButtonError);
+            UnitySingleton<AudioManager>.Instance.PlayOneShot(UnitySingleton<MainMenuManager>.Instance.sfxButtonError, 1f);
         }
         else
         {
@@ -76,20 +76,12 @@ public class CardBigController : MonoBehaviour
 
             SaveData.Save();
 
-            PlaySfx(UnitySingleton<MainMenuManager>.Instance.sfxButton);
+            UnitySingleton<AudioManager>.Instance.PlayOneShot(UnitySingleton<MainMenuManager>.Instance.sfxButton, 1f);
 
             if (OnAcquiredCard != null)
             {
                 OnAcquiredCard(cardID);
             }
-        }
-    }
-
-    private void PlaySfx(AudioClip clip)
-    {
-        if (clip != null)
-        {
-            UnitySingleton<AudioManager>.Instance.PlayOneShot(clip, 1f);
         }
     }
 }
