@@ -18,13 +18,23 @@ public abstract class GameTest : IDisposable
 		Scenes.Start("StartUp");
 	}
 
-	/// <summary>A run in which game code threw fails its test, though the engine went on.</summary>
 	public void Dispose()
 	{
-		string exception = Engine.Output.Find(line => line.StartsWith("Exception:"));
-		Engine.Reset();
-		Directory.Delete(_prefsFolder, true);
-		Assert.Null(exception);
+		try
+		{
+			AssertNoException();
+		}
+		finally
+		{
+			Engine.Reset();
+			Directory.Delete(_prefsFolder, true);
+		}
+	}
+
+	/// <summary>A run in which game code threw fails its test, though the engine went on.</summary>
+	protected static void AssertNoException()
+	{
+		Assert.Null(Engine.Output.Find(line => line.StartsWith("Exception:")));
 	}
 
 	protected static void Play(params string[] commands)

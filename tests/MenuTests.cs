@@ -33,6 +33,7 @@ public abstract class MenuTest : GameTest
 	/// <summary>The next run of the game: a fresh world started at StartUp (or another scene) on the saved data.</summary>
 	protected static void NextRun(int failingLoads = 0, string scene = "StartUp")
 	{
+		AssertNoException();
 		Engine.Reset();
 		InterstitialAd.failingLoads = failingLoads;
 		Scenes.Start(scene);
