@@ -73,7 +73,7 @@ public class ActionButtonController : ButtonControllerBase, IPointerDownHandler,
     }
 
     /// <summary>
-    /// A position is written only when it differs from the default, so an untouched button keeps no
+    /// A position is written only when it differs from the default; a button on its default keeps no
     /// key and follows later changes to the default layout.
     /// </summary>
     public override void OnExitConfigure()
@@ -84,15 +84,27 @@ public class ActionButtonController : ButtonControllerBase, IPointerDownHandler,
         {
             SaveData.SetVector2(jumpButtonSaveName, jumpButton.GetComponent<RectTransform>().anchoredPosition);
         }
+        else
+        {
+            SaveData.DeleteKey(jumpButtonSaveName);
+        }
 
         if (_fireButtonRectTransform.anchoredPosition != _fireButtonDefaultPosition)
         {
             SaveData.SetVector2(fireButtonSaveName, fireButton.GetComponent<RectTransform>().anchoredPosition);
         }
+        else
+        {
+            SaveData.DeleteKey(fireButtonSaveName);
+        }
 
         if (_spellAttackButtonRectTransform.anchoredPosition != _spellAttackButtonDefaultPosition)
         {
             SaveData.SetVector2(spellattackButtonSaveName, spellAttackButton.GetComponent<RectTransform>().anchoredPosition);
+        }
+        else
+        {
+            SaveData.DeleteKey(spellattackButtonSaveName);
         }
     }
 
@@ -197,6 +209,10 @@ public class ActionButtonController : ButtonControllerBase, IPointerDownHandler,
             if (!isDragging)
             {
                 SendPressEvents(eventData);
+                if (_lastActiveObject != null)
+                {
+                    PrepareObjectForDrag(eventData, _lastActiveObject);
+                }
             }
             if (_lastActiveObject != null)
             {

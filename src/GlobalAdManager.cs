@@ -174,6 +174,7 @@ public class GlobalAdManager : MonoBehaviour
     if (isShowingAdPossible && adRequester.isAdReady)
     {
       _lastAdShowingTime = Time.time;
+      adRequester.ShowAd();
     }
   }
 

@@ -68,6 +68,7 @@ public class IngameCardInformationPanelController : MonoBehaviour
             // Polled each frame while shown, as Escape is not routed through the Button.
             if (UnitySingleton<InputManager>.Instance.GetButtonDown("Escape"))
             {
+                _canvasGroup.blocksRaycasts = false;
                 DismissPanel();
             }
 

@@ -40,8 +40,7 @@ public class ManaIconVisibilityController : MonoBehaviour {
     }
 
     /// <summary>
-    /// The fourth icon, at index 3, always follows extraMana, whatever isActive is, so it is only
-    /// shown when that slot exists.
+    /// The fourth icon, at index 3, is only shown when that slot exists, the extraMana upgrade.
     /// </summary>
     private void SetManaIconsActive(bool isActive)
     {
@@ -52,7 +51,7 @@ public class ManaIconVisibilityController : MonoBehaviour {
             manaIcons[i].enabled = isActive;
             if (i == 3)
             {
-                manaIcons[i].enabled = UnitySingleton<GameManager>.Instance.extraMana;
+                manaIcons[i].enabled = isActive && UnitySingleton<GameManager>.Instance.extraMana;
             }
         }
     }

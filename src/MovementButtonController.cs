@@ -55,15 +55,23 @@ public class MovementButtonController : ButtonControllerBase, IPointerExitHandle
     {
         base.OnExitConfigure();
 
-        // Only if button is different from default place save it
+        // Only if button is different from default place save it, else drop an old save
         if (_leftButtonRectTransform.anchoredPosition != _leftButtonDefaultPosition)
         {
             SaveData.SetVector2(leftButtonSaveName, _leftButtonRectTransform.anchoredPosition);
+        }
+        else
+        {
+            SaveData.DeleteKey(leftButtonSaveName);
         }
 
         if (_rightButtonRectTransform.anchoredPosition != _rightButtonDefaultPosition)
         {
             SaveData.SetVector2(rightButtonSaveName, _rightButtonRectTransform.anchoredPosition);
+        }
+        else
+        {
+            SaveData.DeleteKey(rightButtonSaveName);
         }
     }
 
@@ -164,6 +172,10 @@ public class MovementButtonController : ButtonControllerBase, IPointerExitHandle
         if(!isDragging)
         {
             SendPressEvents(eventData);
+            if (isDraggableModeOn && _lastActiveObject != null)
+            {
+                PrepareObjectForDrag(eventData, _lastActiveObject);
+            }
         }
         if (isDraggableModeOn && _lastActiveObject != null)
         {

@@ -180,6 +180,8 @@ public class PlayMainTheme : MonoBehaviour
 
     private void FadeOut()
     {
+        // Stops the end-of-level dip and its fade back in, so only this fade sets the volume.
+        StopAllCoroutines();
         FadeOutMusic(3f, 0f);
     }
 
@@ -203,8 +205,10 @@ public class PlayMainTheme : MonoBehaviour
         {
             Destroy(gameObject);
         }
+        // Time levels choose their theme by level id as well, so each one checks the clip again.
         else if (UnitySingleton<GameManager>.Instance.levelPrefixName 
-                 != _levelPrefixName)
+                 != _levelPrefixName
+                 || _levelPrefixName == "TimeLevel")
         {
             _levelPrefixName = UnitySingleton<GameManager>.Instance.levelPrefixName;
             GetAudioSource();

@@ -87,6 +87,7 @@ namespace GoogleMobileAds.Api
                 return;
             }
             _loaded = false;
+            UnityEngine.Engine.Print("Ad shown");
             if (OnAdClosed != null)
             {
                 OnAdClosed(this, EventArgs.Empty);

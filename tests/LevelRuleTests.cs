@@ -152,6 +152,7 @@ public class LevelRuleTests : LevelTest
 		Assert.Equal(0f, Alpha("ScorePanel"));
 		Play("press Escape", "wait 1.5");
 		Assert.Equal(1f, Alpha("ScorePanel"));
+		Assert.False(Commands.FindObject("CardHintPanel").GetComponent<CanvasGroup>().blocksRaycasts);
 
 		Play("load World1_2", "send GameManager EndOfLevel", "wait 1.5");
 		Assert.Equal(0f, Alpha("CardHintPanel"));

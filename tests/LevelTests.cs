@@ -83,6 +83,10 @@ public class LevelTests : LevelTest
 		Assert.False(Shown("Villager_3"));
 		Assert.True(Shown("ChestFull") && !Shown("ChestEmpty"));
 		Assert.True(Shown("Mana_2") && !Shown("Mana_3"));
+
+		SaveData.SetBool("ExtraMana", true);
+		Play("load World1_3");
+		Assert.True(Shown("ExtraManaEmpty") && !Shown("Mana_4"));
 	}
 
 	[Fact]
@@ -234,6 +238,8 @@ public class LevelTests : LevelTest
 		Play("load World2_1", "load World1_1");
 		Assert.Equal(1, Count("Sound: World_2_Theme"));
 		Assert.Equal(2, Count("Sound: World_1_Theme"));
+		Play("load TimeLevel_3", "load TimeLevel_4");
+		Assert.Equal(2, Count("Sound: World_2_Theme"));
 		Play("load MainMenu");
 		Assert.Null(UnityEngine.Object.FindObjectOfType<PlayMainTheme>());
 	}

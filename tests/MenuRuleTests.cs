@@ -100,6 +100,9 @@ public class MenuRuleTests : MenuTest
 		Play("click ConfirmButton");
 		Assert.True(SaveData.HasKey("JumpButtonSavedPosition") && SaveData.HasKey("LeftArrowButtonSavedPosition"));
 		Assert.False(SaveData.HasKey("FireButtonSavedPosition") || SaveData.HasKey("SpellAttackButtonSavedPosition") || SaveData.HasKey("RightArrowButtonSavedPosition"));
+
+		Play("click ConfigureControlsButton", "drag JumpButton -40 0", "drag LeftButton 20 -20", "click ConfirmButton");
+		Assert.False(SaveData.HasKey("JumpButtonSavedPosition") || SaveData.HasKey("LeftArrowButtonSavedPosition"));
 	}
 
 	[Fact]

@@ -255,6 +255,7 @@ public class MenuTests : MenuTest
 		Assert.Equal(before, LastAdTime());
 		Play("wait 0.15");
 		Assert.InRange(LastAdTime(), quitAt, quitAt + 0.15f);
+		Assert.True(Printed("Ad shown"));
 	}
 
 	[Fact]
