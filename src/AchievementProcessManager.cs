@@ -805,8 +805,8 @@ public class AchievementProcessManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Counts every break but reports to the service only once, exactly when the running total
-    /// reaches the threshold. The rest is stored at level exit via SaveAchievementCounts.
+    /// Counts every break; the level's breaks are stored and reported exactly when the running total
+    /// reaches the threshold, else at level exit via SaveAchievementCounts.
     /// </summary>
     private void BreakBoxes()
     {
@@ -814,7 +814,7 @@ public class AchievementProcessManager : MonoBehaviour
 
         if (_destroyedBoxCount == _achievement["BreakBoxesAndVases"].threshold)
         {
-            SetAchievementState(_achievement["BreakBoxesAndVases"], 1);
+            SetAchievementState(_achievement["BreakBoxesAndVases"], _destroyedBoxCount - _startUpDestroyedBoxesCount);
         }
     }
 
@@ -824,7 +824,7 @@ public class AchievementProcessManager : MonoBehaviour
 
         if (_killedEnemyCount == _achievement["KillEnemies"].threshold)
         {
-            SetAchievementState(_achievement["KillEnemies"], 1);
+            SetAchievementState(_achievement["KillEnemies"], _killedEnemyCount - _startUpKilledEnemyCount);
         }
     }
 

@@ -82,10 +82,10 @@ public class CardInstantiater : MonoBehaviour
             SaveData.SetInt("SeedNumber", seedNumber, true);
         }
         
+        // Seeding once with the saved seed gives the same order each run.
+        Random.InitState(seedNumber);
         for (int i = array.Length - 1; i > 0; --i)
         {
-            // Reseeding every pass with the same seed gives the same order each run.
-            Random.InitState(seedNumber);
             int swapIndex = Random.Range(0, i);
             GameObject temp = array[i];
             array[i] = array[swapIndex];

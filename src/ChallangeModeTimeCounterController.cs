@@ -36,10 +36,11 @@ public class ChallangeModeTimeCounterController : MonoBehaviour {
 
     /// <summary>
     /// Shows currentTime rather than timeCounter when the level ends, using the same two-decimal
-    /// floor.
+    /// floor, and stops Update from redrawing it.
     /// </summary>
     private void EndOfLevel()
     {
+        enabled = false;
         _text.text = (Mathf.Floor(UnitySingleton<TimeLevelManager>.Instance.currentTime * 100f) / 100f).ToString() + "''";
     }
 

@@ -259,8 +259,8 @@ public class GuiManagerMainMenu : UnitySingleton<GuiManagerMainMenu>
 	}
 
   /// <summary>
-  /// The warning event and the error sound happen only from level selection, but the state becomes
-  /// ChallengeWarning from any state.
+  /// The warning event, the error sound and the ChallengeWarning state happen only from level
+  /// selection.
   /// </summary>
   public void OnCallChallengeWarningPanel(int targetValue)
   {
@@ -271,9 +271,8 @@ public class GuiManagerMainMenu : UnitySingleton<GuiManagerMainMenu>
         OnCallWarningPanel( targetValue );
       }
       PlayButtonErrorSfx();
+      menuState = MenuState.ChallengeWarning;
     }
-
-    menuState = MenuState.ChallengeWarning;
   }
 
 	/// <summary>

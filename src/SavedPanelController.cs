@@ -46,7 +46,8 @@ public class SavedPanelController : MonoBehaviour
 	{
 		_fadeCanvasGroup.FadeIn(CustomEasing.EaseType.Linear, 0.5f);
 		
-		// Started by name, and a new find starts another timer without stopping the earlier one.
+		// Started by name; a new find stops the earlier timer, so the panel stays its full time.
+		StopCoroutine("DismmissBack");
 		StartCoroutine("DismmissBack");
 	}
 }

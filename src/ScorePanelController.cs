@@ -34,14 +34,16 @@ public class ScorePanelController : MonoBehaviour
         //get all SpriteRenderer
         SpriteRenderer[] allSpriteRenderer = GetComponentsInChildren<SpriteRenderer>();
 
-        //assign these to alpha
-        while(_canvasGroup.alpha < 1)
+        //assign these to alpha, the last pass with the full alpha that ends the loop
+        float alpha = 0f;
+        while(alpha < 1)
         {
+            alpha = _canvasGroup.alpha;
             for(int j = 0; j < allSpriteRenderer.Length; j++)
             {
                 // Enabled here so sprites stay hidden until the panel is called.
                 allSpriteRenderer[j].enabled = true;
-                allSpriteRenderer[j].color = new Color(1,1,1,_canvasGroup.alpha);
+                allSpriteRenderer[j].color = new Color(1,1,1,alpha);
             }
             
             yield return null;
