@@ -41,6 +41,8 @@ namespace UnityEngine
         internal static float deltaTime;
         internal static float timeScale = 1f;
         internal static int frameCount;
+        /// <summary>True when a scene load has already begun the next frame, so that Start saw its time.</summary>
+        private static bool _frameBegun;
 
         private static readonly Dictionary<string, MethodInfo> _methodCache = new Dictionary<string, MethodInfo>();
 
@@ -86,6 +88,7 @@ namespace UnityEngine
             deltaTime = 0f;
             timeScale = 1f;
             frameCount = 0;
+            _frameBegun = false;
 
             EventSystem.ResetAll();
             PlayerPrefs.DropCache();
@@ -122,13 +125,16 @@ namespace UnityEngine
 
         /// <summary>
         /// One frame of 1/60 s: Start for new behaviours, Update, coroutines, end-of-frame coroutines,
-        /// destroys, then a requested scene load and its Starts. Buttons pressed before it are down during it only.
+        /// destroys, then a requested scene load and, with the next frame's clock, its Starts. Buttons pressed
+        /// before it are down during it only.
         /// </summary>
         public static void Frame()
         {
-            frameCount++;
-            deltaTime = (float)(FrameSeconds * timeScale);
-            time += FrameSeconds * timeScale;
+            if (!_frameBegun)
+            {
+                BeginFrame();
+            }
+            _frameBegun = false;
             pressedNow = _pressedNext;
             _pressedNext = new HashSet<string>();
 
@@ -142,7 +148,10 @@ namespace UnityEngine
                 string scene = _pendingScene;
                 _pendingScene = null;
                 LoadNow(scene);
-                // The new scene's objects start before anything outside the frame (a typed command) reaches them.
+                // The new scene's objects start at the next frame's time, before anything outside the frame (a
+                // typed command) reaches them.
+                BeginFrame();
+                _frameBegun = true;
                 RunStarts();
                 ProcessDestroys();
             }
@@ -151,6 +160,13 @@ namespace UnityEngine
             behaviours.RemoveAll(b => b.destroyed);
             liveObjects.RemoveAll(g => g.destroyed);
             coroutines.RemoveAll(c => c.done);
+        }
+
+        private static void BeginFrame()
+        {
+            frameCount++;
+            deltaTime = (float)(FrameSeconds * timeScale);
+            time += FrameSeconds * timeScale;
         }
 
         /// <summary>Frame() repeated round(seconds * 60) times.</summary>
