@@ -49,7 +49,8 @@ public class IngameCardInformationPanelController : MonoBehaviour
             // Stops the CheckInput loop.
             StopAllCoroutines();
 
-            //fade
+            //fade; the faded panel lets clicks through, whichever way it was dismissed
+            _canvasGroup.blocksRaycasts = false;
             _fadeCanvasGroup.FadeOut(CustomEasing.EaseType.Linear, 0.35f);
 
             //score
@@ -68,7 +69,6 @@ public class IngameCardInformationPanelController : MonoBehaviour
             // Polled each frame while shown, as Escape is not routed through the Button.
             if (UnitySingleton<InputManager>.Instance.GetButtonDown("Escape"))
             {
-                _canvasGroup.blocksRaycasts = false;
                 DismissPanel();
             }
 
@@ -86,7 +86,6 @@ public class IngameCardInformationPanelController : MonoBehaviour
 
     private void DismissButtonClicked()
     {
-        _canvasGroup.blocksRaycasts = false;
         DismissPanel();
     }
 }
