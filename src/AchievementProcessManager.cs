@@ -53,7 +53,7 @@ public class AchievementProcessManager : MonoBehaviour
 
     private int _completedChallengeLevels;
     private int _challengeLevelsCountWith3Stars;
-    private bool _got3StartInThisChallengeLevel;
+    private bool _got3StarsInThisChallengeLevel;
     #endregion
 
     #region Public Variables
@@ -343,15 +343,15 @@ public class AchievementProcessManager : MonoBehaviour
                             // of 18.
                             double serverCount = achievements[localAchievementIndex].threshold * allAchievements[achievementIndex].percentCompleted / 100.0f;
                             float serverRoundedCount = Mathf.Round((float)serverCount);
-                            int ServerCountInt = Mathf.RoundToInt(serverRoundedCount);
+                            int serverCountInt = Mathf.RoundToInt(serverRoundedCount);
 
-                            int syncIncrement = achievements[localAchievementIndex].count - ServerCountInt;
+                            int syncIncrement = achievements[localAchievementIndex].count - serverCountInt;
 
                             ReportAchievment(achievements[localAchievementIndex], syncIncrement);
 
                             if (_useDebugTexts)
                             {
-                                debugText.text += "---Server Increment : " + ServerCountInt;
+                                debugText.text += "---Server Increment : " + serverCountInt;
                                 debugText.text += "Difference Increment : " + syncIncrement;
                             }
                         }
@@ -543,7 +543,7 @@ public class AchievementProcessManager : MonoBehaviour
 
         // The flag was computed at scene load, so a level already having 3 stars before this run
         // is not counted again.
-        if (_got3StartInThisChallengeLevel == false)
+        if (_got3StarsInThisChallengeLevel == false)
         {
             int starCount = 0;
 
@@ -687,7 +687,7 @@ public class AchievementProcessManager : MonoBehaviour
             {
                 _completedChallengeLevels = _achievement["CompleteAllChallengeLevels"].count;
                 _challengeLevelsCountWith3Stars = _achievement["Get3StarsOnAllChallengeLevels"].count;
-                _got3StartInThisChallengeLevel = false;
+                _got3StarsInThisChallengeLevel = false;
 
                 int starCount = 0;
                 for (int starIndex = 0; starIndex < 3; starIndex++)
@@ -701,7 +701,7 @@ public class AchievementProcessManager : MonoBehaviour
                     // only on the last pass.
                     if (starCount == 3)
                     {
-                        _got3StartInThisChallengeLevel = true;
+                        _got3StarsInThisChallengeLevel = true;
                     }
                 }
             }

@@ -9,7 +9,7 @@ public class ActionButtonController : ButtonControllerBase, IPointerDownHandler,
 {
     private const string jumpButtonSaveName = "JumpButtonSavedPosition";
     private const string fireButtonSaveName = "FireButtonSavedPosition";
-    private const string spellattackButtonSaveName = "SpellAttackButtonSavedPosition";
+    private const string spellAttackButtonSaveName = "SpellAttackButtonSavedPosition";
 
     public GameObject jumpButton;
     public GameObject fireButton;
@@ -68,7 +68,7 @@ public class ActionButtonController : ButtonControllerBase, IPointerDownHandler,
         SetSavedPosition(fireButton, fireButtonSaveName);
         FixButtonPositionSnap(fireButton);
 
-        SetSavedPosition(spellAttackButton, spellattackButtonSaveName);
+        SetSavedPosition(spellAttackButton, spellAttackButtonSaveName);
         FixButtonPositionSnap(spellAttackButton);
     }
 
@@ -100,11 +100,11 @@ public class ActionButtonController : ButtonControllerBase, IPointerDownHandler,
 
         if (_spellAttackButtonRectTransform.anchoredPosition != _spellAttackButtonDefaultPosition)
         {
-            SaveData.SetVector2(spellattackButtonSaveName, spellAttackButton.GetComponent<RectTransform>().anchoredPosition);
+            SaveData.SetVector2(spellAttackButtonSaveName, spellAttackButton.GetComponent<RectTransform>().anchoredPosition);
         }
         else
         {
-            SaveData.DeleteKey(spellattackButtonSaveName);
+            SaveData.DeleteKey(spellAttackButtonSaveName);
         }
     }
 
@@ -128,7 +128,7 @@ public class ActionButtonController : ButtonControllerBase, IPointerDownHandler,
         fireButton.GetComponent<RectTransform>().anchoredPosition = _fireButtonDefaultPosition;
         FixButtonPositionSnap(fireButton);
 
-        SaveData.DeleteKey(spellattackButtonSaveName);
+        SaveData.DeleteKey(spellAttackButtonSaveName);
         SaveData.DeleteKey("SpellAttackButtonSavedPositionX");
         SaveData.DeleteKey("SpellAttackButtonSavedPositionY");
         spellAttackButton.GetComponent<RectTransform>().anchoredPosition = _spellAttackButtonDefaultPosition;

@@ -42,7 +42,7 @@ public class AdventureBossLevelButtonController : MonoBehaviour
                 // check above.
                 UnitySingleton<GuiManagerMainMenu>.Instance.menuState = GuiManagerMainMenu.MenuState.LevelLoading;
                 // Scene name is "BossLevel_" plus the id, for example "BossLevel_2".
-                UnitySingleton<MainMenuManager>.Instance.LoadlLevel(levelPrefixName + levelId);
+                UnitySingleton<MainMenuManager>.Instance.LoadLevel(levelPrefixName + levelId);
 
                 if (UnitySingleton<MainMenuManager>.Instance.sfxButton != null)
                 {

@@ -78,7 +78,7 @@ public class AdventureLevelButtonController: MonoBehaviour
             {
                 UnitySingleton<GuiManagerMainMenu>.Instance.menuState = GuiManagerMainMenu.MenuState.LevelLoading;
                 // Scene name is prefix plus id, for example "World2_" and 4 gives "World2_4".
-                UnitySingleton<MainMenuManager>.Instance.LoadlLevel(levelPrefixName + levelId);
+                UnitySingleton<MainMenuManager>.Instance.LoadLevel(levelPrefixName + levelId);
                 
                 if (UnitySingleton<MainMenuManager>.Instance.sfxButton != null)
                 {

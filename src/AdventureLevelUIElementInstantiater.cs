@@ -35,9 +35,9 @@ public class AdventureLevelUIElementInstantiater : IngameUIElementsInstantiater 
 
         InstantiateSavedPanel();
         InstantiateScorePanel();
-        InstnatiateScoreMenuButtonsPanel();
+        InstantiateScoreMenuButtonsPanel();
         InstantiateCardInformationPanel();
-        InstantiateIngameScoreManger();
+        InstantiateIngameScoreManager();
     }
 
     private void InstantiateSavedPanel()
@@ -62,7 +62,7 @@ public class AdventureLevelUIElementInstantiater : IngameUIElementsInstantiater 
         Instantiate(coinsPanel, target.transform, false);
     }
 
-    private void InstnatiateScoreMenuButtonsPanel()
+    private void InstantiateScoreMenuButtonsPanel()
     {
         GameObject target = Instantiate(scoreMenuButtonPanel, currentCanvas.transform, false);
 
@@ -79,7 +79,7 @@ public class AdventureLevelUIElementInstantiater : IngameUIElementsInstantiater 
     /// <summary>
     /// Created as a scene root object, not under the canvas.
     /// </summary>
-    private void InstantiateIngameScoreManger()
+    private void InstantiateIngameScoreManager()
     {
         Instantiate(ingameScoreManager);
     }

@@ -15,7 +15,7 @@ public class BluetoothGamepadOnOffToggleState :
     /// The selected option is fully opaque and the other is drawn at half alpha.
     /// </summary>
     private const float activeAlpha = 1f;
-    private const float deactiveAlpha = 0.5f;
+    private const float inactiveAlpha = 0.5f;
     public bool useGamePad = false;
     
     private Toggle _toggle;
@@ -62,6 +62,6 @@ public class BluetoothGamepadOnOffToggleState :
 
     private void SetButtonAlpha(Toggle toggle)
     {
-        _canvasGroup.alpha = toggle.isOn ? activeAlpha : deactiveAlpha;
+        _canvasGroup.alpha = toggle.isOn ? activeAlpha : inactiveAlpha;
     }
 }

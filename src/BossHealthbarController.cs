@@ -26,12 +26,12 @@ public class BossHealthbarController : MonoBehaviour {
 
     private void OnEnable()
     {
-        BossHealth.OnDecreaseBossHealth += DecreaseHealtBar;
+        BossHealth.OnDecreaseBossHealth += DecreaseHealthBar;
     }
 
     private void OnDisable()
     {
-        BossHealth.OnDecreaseBossHealth -= DecreaseHealtBar;
+        BossHealth.OnDecreaseBossHealth -= DecreaseHealthBar;
     }
 
     private void Start()
@@ -45,7 +45,7 @@ public class BossHealthbarController : MonoBehaviour {
     }
 
 
-    private void DecreaseHealtBar()
+    private void DecreaseHealthBar()
     {
         _totalAttack += 10;
         // For a health of 100, three hits leave 70, and the scale is 0.1 times 7, which is 0.7.

@@ -15,7 +15,7 @@ public class ButtonControllerBase : MonoBehaviour
     private const float snapValue = 0.05f;
     private const int controllerButtonLayerId = 13;
 
-    private Vector2 _confiuredPosition;
+    private Vector2 _configuredPosition;
     float xOffset;
     float yOffset;
 
@@ -122,11 +122,11 @@ public class ButtonControllerBase : MonoBehaviour
         Vector3 mouseDrag = GetScreenPosition(eventData);
         // The snap value of 0.05 rounds to a 20-unit grid: 137 times 0.05 is 6.85, which rounds to
         // 7, and 7 divided by 0.05 gives 140.
-        _confiuredPosition.x = (Mathf.Round((xOffset + mouseDrag.x) * snapValue) / snapValue);
-        _confiuredPosition.y = (Mathf.Round((yOffset + mouseDrag.y) * snapValue) / snapValue);
+        _configuredPosition.x = (Mathf.Round((xOffset + mouseDrag.x) * snapValue) / snapValue);
+        _configuredPosition.y = (Mathf.Round((yOffset + mouseDrag.y) * snapValue) / snapValue);
 
         RectTransform buttonRectTransform = targetObject.GetComponent<RectTransform>();
-        buttonRectTransform.anchoredPosition = _confiuredPosition;
+        buttonRectTransform.anchoredPosition = _configuredPosition;
     }
 
     public void SetSavedPosition(GameObject buttonObject, string newSave)

@@ -70,7 +70,7 @@ public class ChallangeLevelButtonsController: MonoBehaviour
             if (isUnlocked)
             {
                 UnitySingleton<GuiManagerMainMenu>.Instance.menuState = GuiManagerMainMenu.MenuState.LevelLoading;
-                UnitySingleton<MainMenuManager>.Instance.LoadlLevel(levelPrefixName + levelID);
+                UnitySingleton<MainMenuManager>.Instance.LoadLevel(levelPrefixName + levelID);
 
                 if (UnitySingleton<MainMenuManager>.Instance.sfxButton != null)
                 {

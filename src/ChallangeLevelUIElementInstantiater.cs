@@ -33,10 +33,10 @@ public class ChallangeLevelUIElementInstantiater : IngameUIElementsInstantiater
         base.Awake();
 
         InstantiateScorePanel();
-        InstnatiateScoreMenuButtonsPanel();
+        InstantiateScoreMenuButtonsPanel();
         InstantiateInformationPanel();
         InstantiateTimeoutPanel();
-        InstantiateIngameScoreManger();
+        InstantiateIngameScoreManager();
     }
 
     /// <summary>
@@ -52,7 +52,7 @@ public class ChallangeLevelUIElementInstantiater : IngameUIElementsInstantiater
         Instantiate(stopwatchPanels[2], target.transform, false);
   }
 
-    private void InstnatiateScoreMenuButtonsPanel()
+    private void InstantiateScoreMenuButtonsPanel()
     {
         GameObject target = Instantiate(scoreMenuButtonPanel, currentCanvas.transform, false);
 
@@ -71,7 +71,7 @@ public class ChallangeLevelUIElementInstantiater : IngameUIElementsInstantiater
         Instantiate(timeOutPanel, currentCanvas.transform, false);
     }
 
-    private void InstantiateIngameScoreManger()
+    private void InstantiateIngameScoreManager()
     {
         Instantiate(ingameChallangeScoreManager);
     }

@@ -41,7 +41,7 @@ public class EnemiesHealthBar : MonoBehaviour
         }
     }
     
-    public void DecreaseHealtBar()
+    public void DecreaseHealthBar()
     {
         // A new hit restarts the hide timer, so the bar stays visible while hits keep coming.
         StopCoroutine("CheckTime");

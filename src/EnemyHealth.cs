@@ -32,7 +32,7 @@ public class EnemyHealth : MonoBehaviour
 
         if (_healthBar != null)
         {
-            _healthBar.DecreaseHealtBar();
+            _healthBar.DecreaseHealthBar();
         }
 
         if (health <= 0)

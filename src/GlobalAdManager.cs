@@ -161,7 +161,7 @@ public class GlobalAdManager : MonoBehaviour
 
   private void ShowDefaultAd()
   {
-    IAdRequester _adRequester = GetCurrentdAdRequester();
+    IAdRequester _adRequester = GetCurrentAdRequester();
 
     if (_adRequester != null)
     {
@@ -181,7 +181,7 @@ public class GlobalAdManager : MonoBehaviour
   /// <summary>
   /// Returns null when the interstitial has not finished loading, and callers then skip the ad.
   /// </summary>
-  private IAdRequester GetCurrentdAdRequester()
+  private IAdRequester GetCurrentAdRequester()
   {
     AdMobRequester _admobVideoAdRequester = new AdMobRequester(_adMobInterstitial);
 

@@ -42,7 +42,7 @@ public class GuiManagerMainMenu : UnitySingleton<GuiManagerMainMenu>
 	public static event Action OnCallOpening;
 	public static event Action OnCallQuitPanel;
 	public static event Action OnCallGameTypeSelection;
-	public static event Action OnCallWordSelection;
+	public static event Action OnCallWorldSelection;
 
 	public static event Action OnCallWorld1Levels;
 	public static event Action OnCallWorld2Levels;
@@ -195,9 +195,9 @@ public class GuiManagerMainMenu : UnitySingleton<GuiManagerMainMenu>
 		{
 			menuState = MenuState.WorldSelection;
 
-			if( OnCallWordSelection != null )
+			if( OnCallWorldSelection != null )
 			{
-				OnCallWordSelection();
+				OnCallWorldSelection();
 			}
 
 			PlayButtonSfx();

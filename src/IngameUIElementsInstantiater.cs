@@ -91,7 +91,7 @@ public class IngameUIElementsInstantiater : MonoBehaviour
     /// </summary>
     public virtual void Awake()
     {
-        InstantaiteEventSystem();
+        InstantiateEventSystem();
 
         InstantiateMainCanvas();
         InstantiateTopPanel();
@@ -111,7 +111,7 @@ public class IngameUIElementsInstantiater : MonoBehaviour
         InstantiateFadeToBlackPanel();
     }
 
-    private void InstantaiteEventSystem()
+    private void InstantiateEventSystem()
     {
         Instantiate(eventSystem);
     }

@@ -20,10 +20,10 @@ public class JoystickConnectionStatus : UnitySingleton<JoystickConnectionStatus>
     /// <summary>
     /// Polling interval in seconds for Auto mode.
     /// </summary>
-    const float joysickSearchPeriod = 1f;
+    const float joystickSearchPeriod = 1f;
     const string joystickConnectionStatusSaveName = "SavedJoystickConnectionStatus";
     
-    WaitForSeconds _searchPeriodWaiting = new WaitForSeconds(joysickSearchPeriod);
+    WaitForSeconds _searchPeriodWaiting = new WaitForSeconds(joystickSearchPeriod);
     
     bool _joystickConnected;
     CheckingType _checkingType;
@@ -122,13 +122,13 @@ public class JoystickConnectionStatus : UnitySingleton<JoystickConnectionStatus>
     {
         int count = 0;
 
-        string[] connectedJoystickNamges = Input.GetJoystickNames();
+        string[] connectedJoystickNames = Input.GetJoystickNames();
 
-        for (int i = 0; i < connectedJoystickNamges.Length; ++i)
+        for (int i = 0; i < connectedJoystickNames.Length; ++i)
         {
             // Input.GetJoystickNames can hold empty entries for unplugged slots, so those are not
             // counted.
-            if (!String.IsNullOrEmpty(connectedJoystickNamges[i]))
+            if (!String.IsNullOrEmpty(connectedJoystickNames[i]))
             {
                 ++count;
             }

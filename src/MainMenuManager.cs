@@ -54,7 +54,7 @@ public class MainMenuManager : UnitySingleton<MainMenuManager>
     #endregion
 
     #region Public Methods
-    public void LoadlLevel(string levelName)
+    public void LoadLevel(string levelName)
     {
         SceneManager.LoadScene(levelName);
     }

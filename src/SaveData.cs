@@ -41,8 +41,8 @@ public static class SaveData
     /// </summary>
     public static void SetBool(string key, bool value, bool saveNow = false)
     {
-        int boolnowValue = value ? 1 : 0;
-        PlayerPrefs.SetInt(key, boolnowValue);
+        int intValue = value ? 1 : 0;
+        PlayerPrefs.SetInt(key, intValue);
 
         if (saveNow)
         {
@@ -100,12 +100,12 @@ public static class SaveData
 
     public static bool GetBool(string key, bool defaultValue = false)
     {
-        int booleanDefaultValue = defaultValue ? 1 : 0;
+        int intDefaultValue = defaultValue ? 1 : 0;
 
-        int boolnowValue = PlayerPrefs.GetInt(key, booleanDefaultValue);
+        int intValue = PlayerPrefs.GetInt(key, intDefaultValue);
         
         // Only a stored 1 counts as true; any other int reads as false.
-        return boolnowValue == 1 ? true : false;
+        return intValue == 1 ? true : false;
     }
 
     /// <summary>

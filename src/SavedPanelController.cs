@@ -6,7 +6,7 @@ using System.Collections;
 /// </summary>
 public class SavedPanelController : MonoBehaviour 
 {
-	private const float paneActiveDuration = 1.25f;
+	private const float panelActiveDuration = 1.25f;
 	private FadeCanvasGroup _fadeCanvasGroup;
 	
 	private void Awake()
@@ -30,9 +30,9 @@ public class SavedPanelController : MonoBehaviour
 	
 	//COROUTINE AND METHODS
 	//DISMISS BACK TIMER
-	private IEnumerator DismmissBack()
+	private IEnumerator DismissBack()
 	{
-		yield return new WaitForSeconds(paneActiveDuration);
+		yield return new WaitForSeconds(panelActiveDuration);
 		PanelDismissBack();
 	}
 	
@@ -47,7 +47,7 @@ public class SavedPanelController : MonoBehaviour
 		_fadeCanvasGroup.FadeIn(CustomEasing.EaseType.Linear, 0.5f);
 		
 		// Started by name; a new find stops the earlier timer, so the panel stays its full time.
-		StopCoroutine("DismmissBack");
-		StartCoroutine("DismmissBack");
+		StopCoroutine("DismissBack");
+		StartCoroutine("DismissBack");
 	}
 }

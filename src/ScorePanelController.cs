@@ -29,7 +29,7 @@ public class ScorePanelController : MonoBehaviour
         ChallangeScoremanager.OnCallMainScorePanel -= ActivatePanel;
     }
 
-    private IEnumerator SetChildSpriteREndererAlpha()
+    private IEnumerator SetChildSpriteRendererAlpha()
     {
         //get all SpriteRenderer
         SpriteRenderer[] allSpriteRenderer = GetComponentsInChildren<SpriteRenderer>();
@@ -55,6 +55,6 @@ public class ScorePanelController : MonoBehaviour
         _canvasGroup.blocksRaycasts = true;
         _fadeCanvasGroup.FadeIn(CustomEasing.EaseType.Linear, 0.5f);
         // Started after FadeIn so the loop reads the alpha as it rises.
-        StartCoroutine(SetChildSpriteREndererAlpha());
+        StartCoroutine(SetChildSpriteRendererAlpha());
     }
 }

@@ -12,7 +12,7 @@ public class SpiderRope : MonoBehaviour
     public Transform _endPoint;
 
     GameObject _rope;
-    Vector3 _startPosintPos;
+    Vector3 _startPointPosition;
 
     private void Start()
     {
@@ -26,7 +26,7 @@ public class SpiderRope : MonoBehaviour
         {
             // Scale y equals how far the end point has dropped below the start position captured
             // at spawn, e.g. start y 5 and end y 2 give 3.
-            targetScale.y = _startPosintPos.y - _endPoint.position.y;
+            targetScale.y = _startPointPosition.y - _endPoint.position.y;
             _rope.transform.localScale = targetScale;
             yield return null;
         }
@@ -38,7 +38,7 @@ public class SpiderRope : MonoBehaviour
             Instantiate(rope, _startPoint.position, Quaternion.identity)
             as GameObject;
 
-        _startPosintPos = _startPoint.position;
+        _startPointPosition = _startPoint.position;
 
         // The rope is a sibling of this object, not a child, so it is not moved along with it.
         _rope.transform.parent = transform.parent;

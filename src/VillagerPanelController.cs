@@ -32,14 +32,14 @@ public class VillagerPanelController : MonoBehaviour {
     private void Start()
     {
         villagerName.text = UnitySingleton<GameManager>.Instance.villagers[villagerId].villagerName;
-        _instantiatedVillager = InstantaiteVillager();
+        _instantiatedVillager = InstantiateVillager();
 
         villagerSpriteRenderers = GetVillagersSpriteRenderer(_instantiatedVillager);
 
         SetVillagerState(UnitySingleton<GameManager>.Instance.villagers[villagerId].savedFoundVillager);
     }
 
-    private GameObject InstantaiteVillager()
+    private GameObject InstantiateVillager()
     {
         // Loads from a Resources path built from the level prefix, the level id and villagerId. If
         // nothing is found, target is null and Instantiate fails.

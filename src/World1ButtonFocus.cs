@@ -5,11 +5,11 @@ public class World1ButtonFocus : UIButtonFocus
 {
 	private void OnEnable()
     {
-        GuiManagerMainMenu.OnCallWordSelection += FocusButton;
+        GuiManagerMainMenu.OnCallWorldSelection += FocusButton;
     }
 
     private void OnDisable()
     {
-        GuiManagerMainMenu.OnCallWordSelection -= FocusButton;
+        GuiManagerMainMenu.OnCallWorldSelection -= FocusButton;
     }
 }
