@@ -342,8 +342,7 @@ public class AchievementProcessManager : MonoBehaviour
                             // threshold of 500 at 12.4% gives 62, so local 80 sends an increment
                             // of 18.
                             double serverCount = achievements[localAchievementIndex].threshold * allAchievements[achievementIndex].percentCompleted / 100.0f;
-                            float serverRoundedCount = Mathf.Round((float)serverCount);
-                            int serverCountInt = Mathf.RoundToInt(serverRoundedCount);
+                            int serverCountInt = Mathf.RoundToInt((float)serverCount);
 
                             int syncIncrement = achievements[localAchievementIndex].count - serverCountInt;
 

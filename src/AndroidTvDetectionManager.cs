@@ -30,8 +30,6 @@ public class AndroidTvDetectionManager : UnitySingleton<AndroidTvDetectionManage
     /// </summary>
     bool IsAndroidTv()
     {
-        bool result = false;
-        
         AndroidJavaClass unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
         AndroidJavaObject currentActivity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
         AndroidJavaClass context = new AndroidJavaClass("android.content.Context");
@@ -39,10 +37,9 @@ public class AndroidTvDetectionManager : UnitySingleton<AndroidTvDetectionManage
         AndroidJavaObject uiModeManager = currentActivity.Call<AndroidJavaObject>("getSystemService", uiModeService);
         int uiMode = uiModeManager.Call<int>("getCurrentModeType");
         AndroidJavaClass configuration = new AndroidJavaClass("android.content.res.Configuration");
-        int type_television = configuration.GetStatic<int>("UI_MODE_TYPE_TELEVISION");
-        result = (type_television == uiMode);
-    
-        return result;
+        int televisionModeType = configuration.GetStatic<int>("UI_MODE_TYPE_TELEVISION");
+
+        return televisionModeType == uiMode;
     }
   
 }

@@ -101,7 +101,7 @@ public class ButtonControllerBase : MonoBehaviour
     public Vector3 GetScreenPosition(PointerEventData eventData)
     {
         // Dividing by the canvas scale turns world units into the units anchoredPosition uses.
-        return (Vector3)_parentCanvas.worldCamera.ScreenToWorldPoint(eventData.position) / _uiScaleFactor;
+        return _parentCanvas.worldCamera.ScreenToWorldPoint(eventData.position) / _uiScaleFactor;
     }
 
     public void PrepareObjectForDrag(PointerEventData eventData, GameObject targetObject)

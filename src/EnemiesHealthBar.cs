@@ -30,11 +30,10 @@ public class EnemiesHealthBar : MonoBehaviour
     void Start()
     {
         _spriteRenderer = GetComponentsInChildren<SpriteRenderer>();
-        Color targetColor = new Color();
 
         for (int i = 0; i < _spriteRenderer.Length; i++)
         {
-            targetColor = _spriteRenderer[i].color;
+            Color targetColor = _spriteRenderer[i].color;
             targetColor.a = 0f;
             _spriteRenderer[i].color = targetColor;
             _spriteRenderer[i].enabled = false;

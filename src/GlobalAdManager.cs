@@ -161,11 +161,11 @@ public class GlobalAdManager : MonoBehaviour
 
   private void ShowDefaultAd()
   {
-    IAdRequester _adRequester = GetCurrentAdRequester();
+    IAdRequester adRequester = GetCurrentAdRequester();
 
-    if (_adRequester != null)
+    if (adRequester != null)
     {
-      ShowAd(_adRequester);
+      ShowAd(adRequester);
     }
   }
 
@@ -183,16 +183,9 @@ public class GlobalAdManager : MonoBehaviour
   /// </summary>
   private IAdRequester GetCurrentAdRequester()
   {
-    AdMobRequester _admobVideoAdRequester = new AdMobRequester(_adMobInterstitial);
+    AdMobRequester adMobRequester = new AdMobRequester(_adMobInterstitial);
 
-    IAdRequester _selectedAdRequester = null;
-
-    if (_admobVideoAdRequester.isAdReady)
-    {
-      _selectedAdRequester = _admobVideoAdRequester;
-    }
-
-    return _selectedAdRequester;
+    return adMobRequester.isAdReady ? adMobRequester : null;
   }
 
   /// <summary>

@@ -124,8 +124,7 @@ public class IngameUIElementsInstantiater : MonoBehaviour
         GameObject target = Instantiate(mainCanvas, uiRoot, false);
         currentCanvas = target.GetComponent<Canvas>();
 
-        Camera uiCameraObject = InstantiateUICamera();
-        currentCanvas.worldCamera = uiCameraObject;
+        currentCanvas.worldCamera = InstantiateUICamera();
     }
 
     private void InstantiateTopPanel()

@@ -41,8 +41,7 @@ public static class SaveData
     /// </summary>
     public static void SetBool(string key, bool value, bool saveNow = false)
     {
-        int intValue = value ? 1 : 0;
-        PlayerPrefs.SetInt(key, intValue);
+        PlayerPrefs.SetInt(key, value ? 1 : 0);
 
         if (saveNow)
         {
@@ -105,7 +104,7 @@ public static class SaveData
         int intValue = PlayerPrefs.GetInt(key, intDefaultValue);
         
         // Only a stored 1 counts as true; any other int reads as false.
-        return intValue == 1 ? true : false;
+        return intValue == 1;
     }
 
     /// <summary>

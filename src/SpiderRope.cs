@@ -35,8 +35,7 @@ public class SpiderRope : MonoBehaviour
     void InstantiateRope()
     {
         _rope =
-            Instantiate(rope, _startPoint.position, Quaternion.identity)
-            as GameObject;
+            Instantiate(rope, _startPoint.position, Quaternion.identity);
 
         _startPointPosition = _startPoint.position;
 

@@ -8,7 +8,6 @@ public class TargetFrameRate : MonoBehaviour
 	void Awake()
 	{
 		// Zero or a negative value falls back to 60 fps.
-		int tempTarget = target > 0 ? target : 60;
-		Application.targetFrameRate = tempTarget;
+		Application.targetFrameRate = target > 0 ? target : 60;
 	}
 }

@@ -42,13 +42,11 @@ public class VillagerPanelController : MonoBehaviour {
     private GameObject InstantiateVillager()
     {
         // Loads from a Resources path built from the level prefix, the level id and villagerId. If
-        // nothing is found, target is null and Instantiate fails.
+        // nothing is found, villagerPrefab is null and Instantiate fails.
         string path = "Villagers/" + UnitySingleton<GameManager>.Instance.levelPrefixName + "/Level_" + UnitySingleton<GameManager>.Instance.levelID + "_Villager_" + villagerId;
-        GameObject target = Resources.Load(path) as GameObject;
+        GameObject villagerPrefab = Resources.Load(path) as GameObject;
 
-        GameObject instantiatedVillager = Instantiate(target, villagerSpawnPoint, false) as GameObject;
-
-        return instantiatedVillager;
+        return Instantiate(villagerPrefab, villagerSpawnPoint, false);
     }
 
     /// <summary>
