@@ -18,7 +18,7 @@ public class AdventureLevelButtonController: MonoBehaviour
     
     private Button button { get { return _button ?? (_button = GetComponent<Button>()); } }
 
-    private int _savedVillager = 0;
+    private int _savedVillagerCount = 0;
 
     private void OnEnable()
     {
@@ -50,12 +50,12 @@ public class AdventureLevelButtonController: MonoBehaviour
             // count, not which ones, picks how many icons light up.
             if (SaveData.GetBool("Found_" + levelPrefixName + "Level_" + levelId + "_Villager_" + i, false))
             {
-                _savedVillager++;
+                _savedVillagerCount++;
             }
         }
 
         // redButton needs at least as many entries as villagers found, up to three.
-        for (int i = 0; i < _savedVillager; ++i)
+        for (int i = 0; i < _savedVillagerCount; ++i)
         {
             redButton[i].enabled = true;
         }

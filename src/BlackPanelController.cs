@@ -8,7 +8,7 @@ public class BlackPanelController : MonoBehaviour
 	private FadeCanvasGroup _fadeCanvasGroup;
     private CanvasGroup _canvasGroup;
 	private RectTransform _rectTransform;
-	private int _defaultOrderId;
+	private int _defaultSiblingIndex;
 	
 	private void Awake()
 	{
@@ -25,7 +25,7 @@ public class BlackPanelController : MonoBehaviour
 	private void Start()
 	{
 		// Read in Start, after layout is set, so PanelToFront can restore this sibling position.
-		_defaultOrderId = _rectTransform.GetSiblingIndex();
+		_defaultSiblingIndex = _rectTransform.GetSiblingIndex();
 	}
 
     private void OnEnable()
@@ -70,7 +70,7 @@ public class BlackPanelController : MonoBehaviour
         _canvasGroup.blocksRaycasts = false;
         // Two places earlier in sibling order, so the panel draws below the two siblings now in
         // front; index must stay 2 or above.
-        _rectTransform.SetSiblingIndex(_defaultOrderId - 2);
+        _rectTransform.SetSiblingIndex(_defaultSiblingIndex - 2);
     }
 
     /// <summary>
@@ -80,6 +80,6 @@ public class BlackPanelController : MonoBehaviour
     private void PanelToFront()
     {
         _canvasGroup.blocksRaycasts = true;
-        _rectTransform.SetSiblingIndex(_defaultOrderId);
+        _rectTransform.SetSiblingIndex(_defaultSiblingIndex);
     }
 }

@@ -8,15 +8,15 @@ public class BlueToothGamepadButtonFocus : UIButtonFocus
 {
     private void OnEnable()
     {
-        GuiManagerMainMenu.OnEnterConfigureButtons += OverridedFocus;
+        GuiManagerMainMenu.OnEnterConfigureButtons += ClearFocusIfGamepadConnected;
     }
 
     private void OnDisable()
     {
-        GuiManagerMainMenu.OnEnterConfigureButtons -= OverridedFocus;
+        GuiManagerMainMenu.OnEnterConfigureButtons -= ClearFocusIfGamepadConnected;
     }
 
-    private void OverridedFocus()
+    private void ClearFocusIfGamepadConnected()
     {
         if (UnitySingleton<JoystickConnectionStatus>.Instance.joystickConnected)
         {

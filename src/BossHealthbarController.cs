@@ -20,7 +20,7 @@ public class BossHealthbarController : MonoBehaviour {
     }
 
     private float _currentHealth;
-    private int _totalAttack = 0;
+    private int _damageTaken = 0;
 
     private Vector3 _localScale = Vector3.one;
 
@@ -36,20 +36,20 @@ public class BossHealthbarController : MonoBehaviour {
 
     private void Start()
     {
-        BossHealth tempBossHealth = FindObjectOfType<BossHealth>();
+        BossHealth bossHealth = FindObjectOfType<BossHealth>();
 
-        if(tempBossHealth != null)
+        if(bossHealth != null)
         {
-            this.health = tempBossHealth.health;
+            this.health = bossHealth.health;
         }
     }
 
 
     private void DecreaseHealthBar()
     {
-        _totalAttack += 10;
+        _damageTaken += 10;
         // For a health of 100, three hits leave 70, and the scale is 0.1 times 7, which is 0.7.
-        _currentHealth = health - _totalAttack;
+        _currentHealth = health - _damageTaken;
         _localScale.x = currentScale;
         redBar.localScale = _localScale;
 

@@ -20,8 +20,8 @@ public class BossNamePanelController : MonoBehaviour
 		_fadeCanvasGroup = GetComponent<FadeCanvasGroup>();
 
 		// levelID must be 1 to 3, picking index levelID - 1.
-		string name = bossNames[UnitySingleton<GameManager>.Instance.levelID - 1].ToUpper();
-		bossName.text = "!!! " + name + " !!!";
+		string displayName = bossNames[UnitySingleton<GameManager>.Instance.levelID - 1].ToUpper();
+		bossName.text = "!!! " + displayName + " !!!";
 	}
 	
 	private void Start()

@@ -23,7 +23,7 @@ public class ButtonBase : MonoBehaviour
 
     public bool isConfigureModeActive { get; private set; }
 
-    private Color _defaultTintColor;
+    private Color _tintColor;
     public readonly Color defaultTintColor = Color.white;
     public readonly Color configureTintColor = Color.red;
 
@@ -77,9 +77,9 @@ public class ButtonBase : MonoBehaviour
     {
         // The tint is worked out on every call so any alpha change also picks up the current mode
         // colour.
-        _defaultTintColor = isConfigureModeActive ? configureTintColor : defaultTintColor;
-        _defaultTintColor.a = targetAlpha;
-        visibleButtonImage.color = _defaultTintColor;
+        _tintColor = isConfigureModeActive ? configureTintColor : defaultTintColor;
+        _tintColor.a = targetAlpha;
+        visibleButtonImage.color = _tintColor;
     }
     private IEnumerator DisablePressCoroutine()
     {

@@ -63,11 +63,11 @@ public class CardInstantiater : MonoBehaviour
             bigCards[i].name = "CardBig_" + i;
         }
         
-        BigCardPanelController bigCardArray = bigCardMainPanel.GetComponent<BigCardPanelController>();
+        BigCardPanelController bigCardPanelController = bigCardMainPanel.GetComponent<BigCardPanelController>();
         for (int i = 0; i < bigCards.Length; ++i)
         {
             // BigCardPanelController.cards must already hold at least ten slots.
-            bigCardArray.cards[i] = bigCards[i];
+            bigCardPanelController.cards[i] = bigCards[i];
         }
     }
 

@@ -18,7 +18,7 @@ public class EnemiesHealthBar : MonoBehaviour
         }
     }
     
-    SpriteRenderer[] _spriteRenderer;
+    SpriteRenderer[] _spriteRenderers;
     Vector3 _localScale = Vector3.one;
     float _lastActivateTime;
     float _timeToFadeOut = 1f;
@@ -29,14 +29,14 @@ public class EnemiesHealthBar : MonoBehaviour
     /// </summary>
     void Start()
     {
-        _spriteRenderer = GetComponentsInChildren<SpriteRenderer>();
+        _spriteRenderers = GetComponentsInChildren<SpriteRenderer>();
 
-        for (int i = 0; i < _spriteRenderer.Length; i++)
+        for (int i = 0; i < _spriteRenderers.Length; i++)
         {
-            Color targetColor = _spriteRenderer[i].color;
+            Color targetColor = _spriteRenderers[i].color;
             targetColor.a = 0f;
-            _spriteRenderer[i].color = targetColor;
-            _spriteRenderer[i].enabled = false;
+            _spriteRenderers[i].color = targetColor;
+            _spriteRenderers[i].enabled = false;
         }
     }
     
@@ -45,13 +45,13 @@ public class EnemiesHealthBar : MonoBehaviour
         // A new hit restarts the hide timer, so the bar stays visible while hits keep coming.
         StopCoroutine("CheckTime");
         
-        for (int i = 0; i < _spriteRenderer.Length; i++)
+        for (int i = 0; i < _spriteRenderers.Length; i++)
         {
-            _spriteRenderer[i].enabled = true;
+            _spriteRenderers[i].enabled = true;
         }
 
         StartCoroutine(SpriteFade.FadeAlphaTo(
-            _spriteRenderer, 
+            _spriteRenderers, 
             1f, 
             0.2f,
             false,
@@ -82,7 +82,7 @@ public class EnemiesHealthBar : MonoBehaviour
         }
         
         StartCoroutine(SpriteFade.FadeAlphaTo(
-            _spriteRenderer, 
+            _spriteRenderers, 
             0f, 
             0.5f,
             false,
@@ -91,9 +91,9 @@ public class EnemiesHealthBar : MonoBehaviour
         // Matches the 0.5 second fade, so renderers are disabled only once they are transparent.
         yield return new WaitForSeconds(0.5f);
         
-        for (int i = 0; i < _spriteRenderer.Length; i++)
+        for (int i = 0; i < _spriteRenderers.Length; i++)
         {
-            _spriteRenderer[i].enabled = false;
+            _spriteRenderers[i].enabled = false;
         }
     }
 }

@@ -8,7 +8,7 @@ public class ManaIconVisibilityController : MonoBehaviour {
     public Image[] manaIcons = new Image[4];
     public Image extraManaEmptyIcon;
 
-    private int currentManaCount
+    private int maxManaCount
     {
         get
         {
@@ -61,7 +61,7 @@ public class ManaIconVisibilityController : MonoBehaviour {
     /// </summary>
     private void GetMana()
     {
-        for (int i = 0; i < currentManaCount; i++)
+        for (int i = 0; i < maxManaCount; i++)
         {
             manaIcons[i].enabled = true;
         }

@@ -12,7 +12,7 @@ public class PlayMainMenuTheme : MonoBehaviour
     {
         _source = GetComponent<AudioSource>();
         
-        GetAudioSource();
+        PlayTheme();
     }
     
     private void OnEnable()
@@ -25,7 +25,7 @@ public class PlayMainMenuTheme : MonoBehaviour
         GuiManagerMainMenu.OnToggleMusic -= ToggleMusic;
     }
 
-    private void GetAudioSource()
+    private void PlayTheme()
     {
         // Reads the volume saved by this class or by PlayMainTheme under the same key.
         _masterMusicVolume = SaveData.GetFloat("MasterMusicVolume", 1f);

@@ -41,10 +41,10 @@ public class PlayMainTheme : MonoBehaviour
         _levelPrefixName = 
             UnitySingleton<GameManager>.Instance.levelPrefixName;
         
-        GetAudioSource();
+        PlayTheme();
     }
 
-    private void GetAudioSource()
+    private void PlayTheme()
     {
         // Chooses a clip by world prefix; an unlisted prefix keeps the clip from before.
         switch (UnitySingleton<GameManager>.Instance.levelPrefixName)
@@ -211,7 +211,7 @@ public class PlayMainTheme : MonoBehaviour
                  || _levelPrefixName == "TimeLevel")
         {
             _levelPrefixName = UnitySingleton<GameManager>.Instance.levelPrefixName;
-            GetAudioSource();
+            PlayTheme();
         }
     }
 }

@@ -10,22 +10,22 @@ public class SackRope : MonoBehaviour
 	
     private void Awake()
     {
-        Vector3 hit = Vector3.zero;
+        Vector3 hitPosition = Vector3.zero;
         
         RaycastHit2D hit2D = 
             Physics2D.Raycast(transform.position, Vector2.up, 20f, layerMask);
 
         if (hit2D.transform != null)
         {
-            // If nothing is hit, hit.y stays 0, so the rope stretches down to world height zero.
-            hit.y = hit2D.transform.position.y;
+            // If nothing is hit, hitPosition.y stays 0, so the rope stretches down to world height zero.
+            hitPosition.y = hit2D.transform.position.y;
         }
 
         // The length uses the hit object's pivot, not the hit point, so it depends on where that
         // pivot sits.
         transform.localScale = new Vector3(1, 
                                         Mathf.Abs(
-                                            transform.position.y - hit.y), 
+                                            transform.position.y - hitPosition.y), 
                                         1);
         
         transform.parent = null;

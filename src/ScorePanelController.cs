@@ -32,18 +32,18 @@ public class ScorePanelController : MonoBehaviour
     private IEnumerator SetChildSpriteRendererAlpha()
     {
         //get all SpriteRenderer
-        SpriteRenderer[] allSpriteRenderer = GetComponentsInChildren<SpriteRenderer>();
+        SpriteRenderer[] spriteRenderers = GetComponentsInChildren<SpriteRenderer>();
 
         //assign these to alpha, the last pass with the full alpha that ends the loop
         float alpha = 0f;
         while(alpha < 1)
         {
             alpha = _canvasGroup.alpha;
-            for(int j = 0; j < allSpriteRenderer.Length; j++)
+            for(int j = 0; j < spriteRenderers.Length; j++)
             {
                 // Enabled here so sprites stay hidden until the panel is called.
-                allSpriteRenderer[j].enabled = true;
-                allSpriteRenderer[j].color = new Color(1,1,1,alpha);
+                spriteRenderers[j].enabled = true;
+                spriteRenderers[j].color = new Color(1,1,1,alpha);
             }
             
             yield return null;

@@ -7,7 +7,7 @@ public class VillagersIconVisiblityController : MonoBehaviour {
 
     public Image[] cageIcons = new Image[3];
     public Image[] villagersIcons = new Image[3];
-    private int _savedVillager;
+    private int _savedVillagerCount;
 
     #endregion
 
@@ -60,10 +60,10 @@ public class VillagersIconVisiblityController : MonoBehaviour {
     /// </summary>
     private void FoundVillager()
     {
-        cageIcons[_savedVillager].enabled = false;
-        villagersIcons[_savedVillager].enabled = true;
+        cageIcons[_savedVillagerCount].enabled = false;
+        villagersIcons[_savedVillagerCount].enabled = true;
 
-        _savedVillager++;
+        _savedVillagerCount++;
     }
 
     #endregion

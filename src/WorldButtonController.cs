@@ -15,15 +15,15 @@ public class WorldButtonController : MonoBehaviour
 
     void OnEnable()
     {
-        button.onClick.AddListener(LevelButtonClicked);
+        button.onClick.AddListener(WorldButtonClicked);
     }
 
     void OnDisable()
     {
-        button.onClick.RemoveListener(LevelButtonClicked);
+        button.onClick.RemoveListener(WorldButtonClicked);
     }
 
-    private void LevelButtonClicked()
+    private void WorldButtonClicked()
     {
         // A locked world plays only the error sound.
         if (isUnlocked)
